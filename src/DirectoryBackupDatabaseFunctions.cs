@@ -259,8 +259,9 @@ namespace Calranex.COBRAS.Backup.Editor
         }
 
         /// <summary>
-        /// True only when exactly one user table has this exact name. Only the name "Messages" is
-        /// looked up on the message connection; every other name uses the directory connection.
+        /// True only when exactly one user table has this exact name. Only the names "Messages" and
+        /// "MDBVersion", the tables of a message file, are looked up on the message connection;
+        /// every other name uses the directory connection.
         /// Views and system tables do not match, because TABLE_TYPE must be 'TABLE'.
         /// </summary>
         public static bool IsTablesNameExit(String pTableName,bool pDisplayErrorDialog =true)
@@ -270,7 +271,7 @@ namespace Calranex.COBRAS.Backup.Editor
             Logger.Log("[debug] Entering IsTablesNameExit constructor in DirectoryBackupDatabaseFunctions.cs", true, true, false, true);
 
             // Exact, case-sensitive comparison, unlike the Contains checks in the query helpers.
-            if (pTableName.Equals("Messages"))
+            if (pTableName.Equals("Messages") || pTableName.Equals("MDBVersion"))
             {
                 pConnectionObject = _backupMessageConnection;
             }
@@ -300,9 +301,9 @@ namespace Calranex.COBRAS.Backup.Editor
         {
             Logger.Log("[debug] entering GetCount in DirectoryBackupDatabaseFunctions: " + pCountQueryString, true, true, false, true);
             OleDbConnection pConnectionObject = null;
-            // Routing is by query text: any query containing "Messages", including one that only
-            // mentions it in a column or string, runs against the message file.
-            if (pCountQueryString.Contains("Messages"))
+            // Routing is by query text: any query containing "Messages" or "MDBVersion", including
+            // one that only mentions it in a column or string, runs against the message file.
+            if (pCountQueryString.Contains("Messages") || pCountQueryString.Contains("MDBVersion"))
             {
                 pConnectionObject = _backupMessageConnection;
             }
@@ -410,8 +411,9 @@ namespace Calranex.COBRAS.Backup.Editor
         public static string GetSingleValueFromQuery(string pQueryString, bool pSuppressErrorOnNoData = false, String pNoDataReturnString = "", params object[] pParams)
         {
             Logger.Log("[debug] entering GetSingleValueFromQuery on DirectoryBackupDatabaseFunctions - pQueryString=" + pQueryString, true, false, true, true);
-            
-            if (_backupMdbConnection == null || _backupMdbConnection.State != ConnectionState.Open)
+            // Same text-based routing as GetCount: a query containing "Messages" reads the message file.
+            OleDbConnection pConnectionObject = pQueryString.Contains("Messages") ? _backupMessageConnection : _backupMdbConnection;
+            if (pConnectionObject == null || pConnectionObject.State != ConnectionState.Open)
             {
                 Logger.Log("(error) Connection is not open in GetSingleValueFromQuery on DirectoryBackupDatabaseFunctions", true, true, pDisplayErrorDialog: true);
                 return "";
@@ -422,7 +424,7 @@ namespace Calranex.COBRAS.Backup.Editor
             {
                 objCommand.Parameters.Clear();
                 objCommand.CommandType = CommandType.Text;
-                objCommand.Connection = _backupMdbConnection;
+                objCommand.Connection = pConnectionObject;
                 objCommand.CommandText = pQueryString;
                 foreach (Object obj in pParams)
                 {

@@ -398,8 +398,9 @@ namespace Calranex.COBRAS.Backup.Editor
 
                                     DataRow drNewRow = null;
                                     drNewRow = _dtUpdatedUsers.NewRow();
-                                    //add the important data from the csv - new alias/extension
-                                    drNewRow["Old_Alias"] = dtCSVContents.Rows[i]["Old_Alias"].ToString();
+                                    //add the important data from the csv - new alias/extension; the old alias is the
+                                    //subscriber's own, as a row may be matched by its old extension alone
+                                    drNewRow["Old_Alias"] = drFoundRow["Alias"].ToString();
                                     drNewRow["New_Alias"] = dtCSVContents.Rows[i]["New_Alias"].ToString();
                                     drNewRow["Old_Extension"] = dtCSVContents.Rows[i]["Old_Extension"].ToString();
                                     drNewRow["New_Extension"] = dtCSVContents.Rows[i]["New_Extension"].ToString();

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Calranex.COBRAS.Backup.Editor;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace COBRASBackupEditor.Tests
+{
+    /// <summary>
+    /// Reaches the pages' own controls and handlers the way a click would, and makes fresh samples.
+    /// </summary>
+    internal static class Ui
+    {
+        private const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static T Get<T>(object target, string name)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, All);
+                if (f != null) return (T)f.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        /// <summary>Runs a page's handler, e.g. Click(page, "btnNext_Click").</summary>
+        public static object Click(object target, string handler, EventArgs args = null)
+        {
+            MethodInfo m = target.GetType().GetMethod(handler, All);
+            try
+            {
+                return m.Invoke(target, m.GetParameters().Length == 0 ? null : new object[] { target, args ?? EventArgs.Empty });
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        /// <summary>Builds the sample backups and CSV files into a new folder.</summary>
+        public static string MakeSamples()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            string dir = Path.Combine(Path.GetTempPath(), "cobras-" + Guid.NewGuid().ToString("N"));
+            var p = Process.Start(new ProcessStartInfo("bash", Path.Combine(root, "stubs/sample/make-samples.sh") + " " + dir) { UseShellExecute = false });
+            p.WaitForExit();
+            Assert.Equal(0, p.ExitCode);
+            return dir + "/";
+        }
+
+        public static int Rows(DataGridView grid)
+        {
+            return grid.Rows.Count;
+        }
+
+        public static List<string> Column(DataGridView grid, string column)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[column].Value.ToString()).ToList();
+        }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs that open while it lives: each message box takes the next queued
+    /// answer (then the default), the password dialog gets Password. Captions are recorded.
+    /// </summary>
+    internal sealed class Dialogs : IDisposable
+    {
+        private readonly Timer _timer = new Timer { Interval = 50 };
+        private readonly Queue<DialogResult> _answers;
+        private readonly DialogResult _default;
+        public readonly List<string> Captions = new List<string>();
+        public string Password;
+
+        public Dialogs(DialogResult pDefault = DialogResult.OK, params DialogResult[] pAnswers)
+        {
+            _default = pDefault;
+            _answers = new Queue<DialogResult>(pAnswers);
+            _timer.Tick += Answer;
+            _timer.Start();
+        }
+
+        private void Answer(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!form.Modal || !form.Visible || form is Calranex.Utility.FrmSplashScreen) continue;
+                if (form is FormGatherSecureMessagePassword)
+                {
+                    Ui.Get<TextBox>(form, "textPassword").Text = Password;
+                    form.DialogResult = Password == null ? DialogResult.Cancel : DialogResult.OK;
+                    continue;
+                }
+                Captions.Add(form.Text);
+                form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : _default;
+            }
+        }
+
+        public void Dispose()
+        {
+            _timer.Stop();
+            _timer.Dispose();
+        }
+    }
+}
