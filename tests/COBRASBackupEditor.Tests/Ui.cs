@@ -39,7 +39,8 @@ namespace COBRASBackupEditor.Tests
             }
             catch (TargetInvocationException ex)
             {
-                throw ex.InnerException;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
             }
         }
 
@@ -78,6 +79,7 @@ namespace COBRASBackupEditor.Tests
         private readonly DialogResult _default;
         public readonly List<string> Captions = new List<string>();
         public string Password;
+        public string FilePath;
 
         public Dialogs(DialogResult pDefault = DialogResult.OK, params DialogResult[] pAnswers)
         {
@@ -92,6 +94,14 @@ namespace COBRASBackupEditor.Tests
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (!form.Modal || !form.Visible || form is Calranex.Utility.FrmSplashScreen) continue;
+                if (FilePath != null && form.GetType().Name == "DialogForm")
+                {
+                    // Mono's file dialog: the path goes into its file name box, then Open.
+                    List<Control> controls = Flatten(form).ToList();
+                    controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = FilePath;
+                    controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                    continue;
+                }
                 if (form is FormGatherSecureMessagePassword)
                 {
                     Ui.Get<TextBox>(form, "textPassword").Text = Password;
@@ -100,6 +110,15 @@ namespace COBRASBackupEditor.Tests
                 }
                 Captions.Add(form.Text);
                 form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : _default;
+            }
+        }
+
+        private static IEnumerable<Control> Flatten(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in Flatten(c)) yield return child;
             }
         }
 
