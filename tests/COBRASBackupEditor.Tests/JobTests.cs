@@ -28,7 +28,7 @@ namespace COBRASBackupEditor.Tests
             using (var dialogs = new Dialogs(DialogResult.No))
             {
                 Ui.Click(page, "btnExit_Click");
-                Assert.Equal(new[] { "Exit application?" }, dialogs.Captions);
+                Assert.Equal(new[] { "Exit application?: Are you sure you want to exit?" }, dialogs.Shown);
             }
             Assert.True(page.Visible);
             page.Hide();
@@ -78,7 +78,7 @@ namespace COBRASBackupEditor.Tests
             Ui.Click(page, "butAddUsers_Click");
             Assert.Equal(9, grid.Rows.Count);
             Assert.Contains("agreen", Ui.Column(grid, "alias"));
-            page.Dispose();
+            page.Hide();
         }
 
         [Fact]
@@ -100,7 +100,7 @@ namespace COBRASBackupEditor.Tests
             Assert.Equal("OLD_ALIAS,NEW_ALIAS,OLD_EXTENSION,NEW_EXTENSION,OLD_SMTPADDRESS,NEW_SMTPADDRESS", lines[0]);
             Assert.Equal(new[] { "\"cwhite\",\"\",\"5000\",\"\",\"cwhite@example.com\",\"\"", "\"ewhite\",\"\",\"4303\",\"\",\"ewhite@example.com\",\"\"" },
                          lines.Skip(1).OrderBy(l => l));
-            page.Dispose();
+            page.Hide();
         }
 
         [Fact]
@@ -138,7 +138,7 @@ namespace COBRASBackupEditor.Tests
                 Assert.Equal(0, DirectoryBackupDatabaseFunctions.GetCount("SELECT COUNT(*) FROM Messages WHERE toAlias IN ('jsmith','hgold','bbrown') OR fromAlias IN ('jsmith','hgold','bbrown')"));
                 Assert.True(DirectoryBackupDatabaseFunctions.GetCount("SELECT COUNT(*) FROM Messages WHERE toAlias='john.smith'") > 0);
             }
-            page3.Dispose();
+            page3.Hide();
         }
 
         [Fact]
@@ -167,7 +167,7 @@ namespace COBRASBackupEditor.Tests
             }
             Assert.Equal("john.smith@example.com", Scalar("SELECT SMTPAddress FROM Subscribers WHERE ObjectID=?", "SUB-01"));
             Assert.Equal("mary.jones@example.com", Scalar("SELECT SMTPAddress FROM Subscribers WHERE ObjectID=?", "SUB-02"));
-            page3.Dispose();
+            page3.Hide();
         }
 
         [Fact]
@@ -201,7 +201,7 @@ namespace COBRASBackupEditor.Tests
             using (var dialogs = new Dialogs())
             {
                 typeof(GlobalItems).GetMethod("OpenHelpFile", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
-                Assert.DoesNotContain("Warning", dialogs.Captions);
+                Assert.DoesNotContain("Warning", dialogs.Shown);
             }
         }
     }

@@ -57,9 +57,11 @@ namespace COBRASBackupEditor.Tests
             return dir + "/";
         }
 
-        public static int Rows(DataGridView grid)
+        public static string LogText()
         {
-            return grid.Rows.Count;
+            Calranex.Utility.Logger.FlushLogging();
+            using (var reader = new StreamReader(new FileStream(Calranex.Utility.Logger.CurrentLogFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
         }
 
         public static List<string> Column(DataGridView grid, string column)
@@ -70,14 +72,15 @@ namespace COBRASBackupEditor.Tests
 
     /// <summary>
     /// Answers the modal dialogs that open while it lives: each message box takes the next queued
-    /// answer (then the default), the password dialog gets Password. Captions are recorded.
+    /// answer (then the default), the file dialog gets FilePath, the password dialog gets Password.
+    /// Each message box is recorded as "caption: text".
     /// </summary>
     internal sealed class Dialogs : IDisposable
     {
         private readonly Timer _timer = new Timer { Interval = 50 };
         private readonly Queue<DialogResult> _answers;
         private readonly DialogResult _default;
-        public readonly List<string> Captions = new List<string>();
+        public readonly List<string> Shown = new List<string>();
         public string Password;
         public string FilePath;
 
@@ -108,7 +111,8 @@ namespace COBRASBackupEditor.Tests
                     form.DialogResult = Password == null ? DialogResult.Cancel : DialogResult.OK;
                     continue;
                 }
-                Captions.Add(form.Text);
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                Shown.Add(form.Text + ": " + (text == null ? "" : text.GetValue(form)));
                 form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : _default;
             }
         }

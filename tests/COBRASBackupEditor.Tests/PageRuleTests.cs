@@ -1,0 +1,225 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Calranex.COBRAS.Backup.Editor;
+using Xunit;
+
+namespace COBRASBackupEditor.Tests
+{
+    /// <summary>
+    /// The pages' input checks, refusals and conflict rules.
+    /// </summary>
+    public class PageRuleTests
+    {
+        private readonly string _dir = Ui.MakeSamples();
+
+        public PageRuleTests()
+        {
+            Assert.True(DirectoryBackupDatabaseFunctions.BackupDatabaseFilesPresent(_dir + "UnityDBData_sample.mdb", false));
+        }
+
+        [Theory]
+        [InlineData(1, "", "", "You must enter a search pattern")]
+        [InlineData(2, "43a", "4399", "Only numbers are allowed for the low extension range value")]
+        [InlineData(2, "4399", "4300", "The low extension value must be lower than the high extension value")]
+        [InlineData(2, "100", "200", "No subscriber found under specified extension range")]
+        public void View_search_mistakes_are_refused_with_their_message(int search, string low, string high, string message)
+        {
+            var page = new Page_2ViewBackupData();
+            page.Show();
+            Ui.Get<ComboBox>(page, "comboObjectSelectionType").SelectedIndex = search;
+            Ui.Get<TextBox>(page, "textExtLow").Text = low;
+            Ui.Get<TextBox>(page, "textExtHigh").Text = high;
+            using (var dialogs = new Dialogs())
+            {
+                Ui.Click(page, "butAddUsers_Click");
+                Assert.Contains(message, dialogs.Shown.Single());
+            }
+            Assert.Equal(0, Ui.Get<CustomDataGridView>(page, "ViewMDBdataGrid").Rows.Count);
+            page.Hide();
+        }
+
+        [Theory]
+        [InlineData(false, "", false, "You must load subscriber records first")]
+        [InlineData(true, "", true, "You must select a output root folder")]
+        [InlineData(true, "folder", false, "No subscriber selected to export")]
+        public void Export_mistakes_are_refused_with_their_message(bool add, string folder, bool tick, string message)
+        {
+            var page = new Page_2ExportBackupToCSV();
+            page.Show();
+            if (add) Ui.Click(page, "buttonAddRowsToGrid_Click");
+            Ui.Get<CheckBox>(page, "checkSelectAll").Checked = tick;
+            Ui.Get<TextBox>(page, "txtCSVFileLocation").Text = folder == "" ? "" : _dir;
+            using (var dialogs = new Dialogs())
+            {
+                Ui.Click(page, "btnExport_Click");
+                Assert.Contains(message, dialogs.Shown.Single());
+            }
+            Assert.Empty(Directory.GetFiles(_dir, "*.CSV"));
+            page.Hide();
+        }
+
+        [Fact]
+        public void Export_asks_before_overwriting_and_no_keeps_the_file()
+        {
+            var page = new Page_2ExportBackupToCSV();
+            page.Show();
+            Ui.Click(page, "buttonAddRowsToGrid_Click");
+            Ui.Get<CheckBox>(page, "checkSelectAll").Checked = true;
+            Ui.Get<TextBox>(page, "txtCSVFileLocation").Text = _dir;
+            string csv = _dir + "UnityDBData_UNITY01_240305_02_30_15.CSV";
+            File.WriteAllText(csv, "kept");
+            using (var dialogs = new Dialogs(DialogResult.No))
+            {
+                Ui.Click(page, "btnExport_Click");
+                Assert.StartsWith("CSV File Exists!", dialogs.Shown.Single());
+            }
+            Assert.Equal("kept", File.ReadAllText(csv));
+            using (new Dialogs(DialogResult.Yes, DialogResult.Yes, DialogResult.No))
+            {
+                Ui.Click(page, "btnExport_Click");
+            }
+            Assert.Equal(12, File.ReadAllLines(csv).Length);
+            page.Hide();
+        }
+
+        [Theory]
+        [InlineData("remap_missing_heading.csv", "missing one or more required column headings")]
+        [InlineData("remap_duplicate_alias.csv", "CSV file contain's same new alias:newuser")]
+        public void A_remap_csv_that_breaks_a_rule_is_refused(string file, string reason)
+        {
+            Page2_RemapAliasOrExtension page = Page2_RemapAliasOrExtension.Default;
+            page.Show();
+            using (new Dialogs { FilePath = _dir + file })
+            {
+                Ui.Click(page, "btnSelectCSVFile_Click");
+            }
+            Assert.Equal("", page.txtCSVFileLocation.Text);
+            Assert.Contains(reason, Ui.LogText());
+        }
+
+        /// <summary>Loads remap.csv, ticks every row and opens the conflict page on it.</summary>
+        private Page_3Conflicthandling ConflictPage()
+        {
+            Page2_RemapAliasOrExtension page2 = Page2_RemapAliasOrExtension.Default;
+            page2.Show();
+            using (new Dialogs { FilePath = _dir + "remap.csv" })
+            {
+                Ui.Click(page2, "btnSelectCSVFile_Click");
+            }
+            page2.checkSelectAll.Checked = true;
+            var page3 = new Page_3Conflicthandling();
+            page3.Show();
+            return page3;
+        }
+
+        [Theory]
+        [InlineData("agreen", "New Extension conflict, call handler: Sales Menu")]
+        [InlineData("cwhite", "New Extension conflict, interviewer: Survey Line")]
+        [InlineData("dblack", "New Extension conflict, name lookup handler: Company Directory")]
+        [InlineData("ewhite", "New Extension conflict, distribution list: All Staff")]
+        [InlineData("fgray", "New Extension conflict, subscriber: John Smith")]
+        [InlineData("gblue", "New Alias conflict, subscriber: Mary Jones")]
+        [InlineData("hgold", "")]
+        public void Each_kind_of_conflict_is_found_in_the_backup(string oldAlias, string description)
+        {
+            var grid = Ui.Get<CustomDataGridView>(ConflictPage(), "dataGridView");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Old_Alias"].Value.ToString() == oldAlias);
+            Assert.Equal(description, row.Cells["Description"].Value);
+            Assert.Equal(description == "" ? "New" : "Conflict", row.Cells["Status"].Value.ToString());
+        }
+
+        [Theory]
+        [InlineData("", "You must enter a number as a new extension")]
+        [InlineData("43a", "Only numbers are allowed for the new extension")]
+        [InlineData("+43a", "Only numbers are allowed and '+E164' format")]
+        [InlineData("4310", "Conflict within new extension for subscriber")]
+        [InlineData("+4302", "Conflict on target backup file: The new extension number conflicts with a subscriber")]
+        [InlineData("+4390", null)]
+        public void Save_of_an_edited_conflict_checks_the_new_extension(string extension, string message)
+        {
+            Page_3Conflicthandling page = ConflictPage();
+            var grid = Ui.Get<CustomDataGridView>(page, "dataGridView");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Old_Alias"].Value.ToString() == "agreen");
+            grid.CurrentCell = row.Cells["DisplayName"];
+            Ui.Get<TextBox>(page, "textNewExtension").Text = extension;
+            using (var dialogs = new Dialogs())
+            {
+                Ui.Click(page, "buttonSave_Click");
+                if (message != null) Assert.Contains(message, dialogs.Shown.Single());
+            }
+            Assert.Equal(message == null ? "New" : "Conflict", row.Cells["Status"].Value.ToString());
+        }
+
+        [Fact]
+        public void Update_is_refused_while_a_conflict_remains()
+        {
+            Page_3Conflicthandling page = ConflictPage();
+            using (var dialogs = new Dialogs())
+            {
+                Ui.Click(page, "btnUpdate_Click");
+                Assert.Contains("Please resolve all conflicts before proceeding", dialogs.Shown.Single());
+            }
+            Assert.Equal("jsmith", DirectoryBackupDatabaseFunctions.GetSingleValueFromQuery("SELECT Alias FROM Subscribers WHERE ObjectID=?", true, "", "SUB-01"));
+        }
+
+        [Theory]
+        [InlineData("not-an-address", "You must enter a valid string for new SMTP address")]
+        [InlineData("john.smith@example.com", "Conflict within new SMTP address")]
+        [InlineData("cwhite@example.com", "Conflict on target backup file")]
+        public void Save_of_an_smtp_conflict_refuses_a_bad_or_taken_address(string address, string message)
+        {
+            Page_2RemapSMTPAddress page2 = Page_2RemapSMTPAddress.Default;
+            page2.Show();
+            using (new Dialogs { FilePath = _dir + "smtp.csv" })
+            {
+                Ui.Click(page2, "btnSelectCSVFile_Click_1");
+            }
+            page2.checkSelectAll.Checked = true;
+            var page3 = new Page_3SMTPConflictHandling();
+            page3.Show();
+            var grid = Ui.Get<CustomDataGridView>(page3, "dataGridView");
+            DataGridViewRow conflict = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Status"].Value.ToString() == "Conflict");
+            grid.CurrentCell = conflict.Cells["DisplayName"];
+            Ui.Get<TextBox>(page3, "textNewSMTPAddress").Text = address;
+            using (var dialogs = new Dialogs())
+            {
+                Ui.Click(page3, "buttonSave_Click");
+                Assert.Contains(message, dialogs.Shown.Single());
+            }
+            Assert.Equal("Conflict", conflict.Cells["Status"].Value.ToString());
+        }
+
+        [Fact]
+        public void Extract_of_a_unity_backup_writes_wav_files_and_a_wrong_password_stops_a_secure_one()
+        {
+            DirectoryBackupDatabaseFunctions.IsMessageBackup = true;
+            Assert.True(DirectoryBackupDatabaseFunctions.BackupMessageFilePresent(_dir + "UnityMessage_sample_1.MDB", false));
+            Assert.False(DirectoryBackupDatabaseFunctions.IsMessageBackupFromConnection());
+            var page = new Page_2ExportMessages();
+            page.Show();
+            Ui.Click(page, "ButtonAddRowsToGrid_Click");
+            page.txtExportLocation.Text = _dir + "out";
+            using (new Dialogs(DialogResult.No))
+            {
+                Ui.Click(page, "ButtonExtractMessages_Click");
+            }
+            Assert.Equal(new long[] { 2000, 2500 }, new[] { "mjones", "jsmith" }.Select(a => new FileInfo(Directory.GetFiles(_dir + "out/" + a, "*.wav").Single()).Length));
+            page.Hide();
+
+            Assert.True(DirectoryBackupDatabaseFunctions.BackupMessageFilePresent(_dir + "UnityMessage_sample_2.MDB", false));
+            DirectoryBackupDatabaseFunctions.IsMessageBackupFromConnection();
+            page = new Page_2ExportMessages();
+            page.Show();
+            Ui.Click(page, "ButtonAddRowsToGrid_Click");
+            page.txtExportLocation.Text = _dir + "secure";
+            using (var dialogs = new Dialogs { Password = "wrong" })
+            {
+                Ui.Click(page, "ButtonExtractMessages_Click");
+                Assert.Contains("Password entered does not match", dialogs.Shown.Single());
+            }
+            Assert.Empty(Directory.GetFiles(_dir + "secure", "*", SearchOption.AllDirectories));
+            page.Hide();
+        }
+    }
+}
