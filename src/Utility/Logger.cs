@@ -46,7 +46,8 @@ namespace Calranex.Utility
         /// writes the line through at once; otherwise it waits in the buffer for a later flush,
         /// FlushLogging or StopLogging. Verbose and debug lines are written like any other line
         /// (nothing turns them off). pDisplayErrorDialog also shows the text in a message box, but
-        /// only on a thread running the program's UI (Application.MessageLoop), so code run with
+        /// only on a thread running the program's UI (its synchronization context is the Windows
+        /// Forms one; Mono's Application.MessageLoop turns false after any modal dialog), so code run with
         /// no UI never waits on a dialog. alsoSendToConsole also prints the line to the console.
         /// Every caller passes false for pReserved.
         /// </summary>
@@ -71,7 +72,7 @@ namespace Calranex.Utility
             if (alsoSendToConsole)
                 Console.WriteLine(strLine);
 
-            if (pDisplayErrorDialog && Application.MessageLoop)
+            if (pDisplayErrorDialog && System.Threading.SynchronizationContext.Current is WindowsFormsSynchronizationContext)
                 MessageBox.Show(pText, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 

@@ -12,10 +12,8 @@ namespace COBRASBackupEditor.Tests
     /// Opening and reading the backup files, the CSV import and the log, through the program's
     /// own functions and the stand-ins beneath them.
     /// </summary>
-    public class BackupFileTests
+    public class BackupFileTests : TestBase
     {
-        private readonly string _dir = Ui.MakeSamples();
-
         [Theory]
         [InlineData("notadatabase.mdb", "with an OleDbException")]
         [InlineData("UnityDBData_nocallhandlers.mdb", "does not look like a valid COBRAS UnityDBData_Backup_ file")]

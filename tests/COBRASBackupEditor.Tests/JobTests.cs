@@ -11,10 +11,8 @@ namespace COBRASBackupEditor.Tests
     /// <summary>
     /// One test a job, each run through the pages' own handlers as a user's clicks run them.
     /// </summary>
-    public class JobTests
+    public class JobTests : TestBase
     {
-        private readonly string _dir = Ui.MakeSamples();
-
         private static string Scalar(string sql, params object[] args)
         {
             return DirectoryBackupDatabaseFunctions.GetSingleValueFromQuery(sql, true, "", args);

@@ -9,10 +9,8 @@ namespace COBRASBackupEditor.Tests
     /// <summary>
     /// The pages' input checks, refusals and conflict rules.
     /// </summary>
-    public class PageRuleTests
+    public class PageRuleTests : TestBase
     {
-        private readonly string _dir = Ui.MakeSamples();
-
         public PageRuleTests()
         {
             Assert.True(DirectoryBackupDatabaseFunctions.BackupDatabaseFilesPresent(_dir + "UnityDBData_sample.mdb", false));

@@ -71,12 +71,29 @@ namespace COBRASBackupEditor.Tests
     }
 
     /// <summary>
+    /// Each test gets fresh samples, and an answerer for the error dialogs that the log shows
+    /// once the test's thread runs the forms' synchronization context.
+    /// </summary>
+    public abstract class TestBase : IDisposable
+    {
+        private readonly Dialogs _errorDialogs = new Dialogs();
+        protected readonly string _dir = Ui.MakeSamples();
+
+        public void Dispose()
+        {
+            _errorDialogs.Dispose();
+        }
+    }
+
+    /// <summary>
     /// Answers the modal dialogs that open while it lives: each message box takes the next queued
     /// answer (then the default), the file dialog gets FilePath, the password dialog gets Password.
     /// Each message box is recorded as "caption: text".
     /// </summary>
     internal sealed class Dialogs : IDisposable
     {
+        /// <summary>Only the newest answerer alive answers.</summary>
+        private static readonly List<Dialogs> Alive = new List<Dialogs>();
         private readonly Timer _timer = new Timer { Interval = 50 };
         private readonly Queue<DialogResult> _answers;
         private readonly DialogResult _default;
@@ -90,10 +107,12 @@ namespace COBRASBackupEditor.Tests
             _answers = new Queue<DialogResult>(pAnswers);
             _timer.Tick += Answer;
             _timer.Start();
+            Alive.Add(this);
         }
 
         private void Answer(object sender, EventArgs e)
         {
+            if (Alive[Alive.Count - 1] != this) return;
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (!form.Modal || !form.Visible || form is Calranex.Utility.FrmSplashScreen) continue;
@@ -128,6 +147,7 @@ namespace COBRASBackupEditor.Tests
 
         public void Dispose()
         {
+            Alive.Remove(this);
             _timer.Stop();
             _timer.Dispose();
         }
