@@ -194,12 +194,22 @@ namespace COBRASBackupEditor.Tests
         }
 
         [Fact]
-        public void Help_finds_its_file_beside_the_program()
+        public void Help_on_the_started_program_opens_its_page_through_the_opener()
         {
-            using (var dialogs = new Dialogs())
+            string exe = Path.Combine(Ui.RepoRoot(), "src/bin/Debug/net48/COBRASBackupEditor.exe");
+            var start = new System.Diagnostics.ProcessStartInfo("mono", exe) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var program = System.Diagnostics.Process.Start(start))
             {
-                typeof(GlobalItems).GetMethod("OpenHelpFile", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
-                Assert.DoesNotContain("Warning", dialogs.Shown);
+                string window = Ui.Run("xdotool", "search --sync --onlyvisible --name \"COBRAS Backup Editor\"").Trim();
+                string height = Ui.Run("xdotool", "getwindowgeometry --shell " + window).Split('\n').Single(l => l.StartsWith("HEIGHT=")).Substring(7);
+                var output = program.StandardOutput.ReadLineAsync();
+                // Help sits at the bottom left of the window
+                for (int i = 0; i < 20 && !output.Wait(500); i++)
+                    Ui.Run("xdotool", "mousemove --window " + window + " 60 " + (int.Parse(height) - 33) + " click 1");
+                program.Kill();
+                Assert.True(output.IsCompleted, "Help opened nothing");
+                Assert.StartsWith("xdg-open: ", output.Result);
+                Assert.EndsWith("/Help/COBRASBackupEditorHelp.htm", output.Result);
             }
         }
     }

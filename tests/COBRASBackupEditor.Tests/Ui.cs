@@ -44,16 +44,29 @@ namespace COBRASBackupEditor.Tests
             }
         }
 
-        /// <summary>Builds the sample backups and CSV files into a new folder.</summary>
-        public static string MakeSamples()
+        public static string RepoRoot()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
-            string dir = Path.Combine(Path.GetTempPath(), "cobras-" + Guid.NewGuid().ToString("N"));
-            var p = Process.Start(new ProcessStartInfo("bash", Path.Combine(root, "stubs/sample/make-samples.sh") + " " + dir) { UseShellExecute = false });
+            return root;
+        }
+
+        /// <summary>Runs a command to its end and gives its output.</summary>
+        public static string Run(string command, string arguments)
+        {
+            var p = Process.Start(new ProcessStartInfo(command, arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+            string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             Assert.Equal(0, p.ExitCode);
+            return output;
+        }
+
+        /// <summary>Builds the sample backups and CSV files into a new folder.</summary>
+        public static string MakeSamples()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "cobras-" + Guid.NewGuid().ToString("N"));
+            Run("bash", Path.Combine(RepoRoot(), "stubs/sample/make-samples.sh") + " " + dir);
             return dir + "/";
         }
 
