@@ -200,7 +200,7 @@ namespace COBRASBackupEditor.Tests
             var start = new System.Diagnostics.ProcessStartInfo("mono", exe) { UseShellExecute = false, RedirectStandardOutput = true };
             using (var program = System.Diagnostics.Process.Start(start))
             {
-                string window = Ui.Run("xdotool", "search --sync --onlyvisible --name \"COBRAS Backup Editor\"").Trim();
+                string window = Ui.Run("xdotool", "search --sync --onlyvisible --pid " + program.Id + " --name \"COBRAS Backup Editor\"").Trim();
                 string height = Ui.Run("xdotool", "getwindowgeometry --shell " + window).Split('\n').Single(l => l.StartsWith("HEIGHT=")).Substring(7);
                 var output = program.StandardOutput.ReadLineAsync();
                 // Help sits at the bottom left of the window
