@@ -9,12 +9,9 @@ using CsvHelper.Configuration;
 
 namespace LumenWorks.Framework.IO.Csv
 {
-    /// <summary>What a record with fewer fields than asked for gives.</summary>
+    /// <summary>What a record with fewer fields than asked for gives; the program asks only for empty fields.</summary>
     public enum MissingFieldAction
     {
-        /// <summary>Asking for a missing field throws.</summary>
-        ParseError,
-
         /// <summary>A missing field reads as an empty string.</summary>
         ReplaceByEmpty
     }
@@ -58,21 +55,10 @@ namespace LumenWorks.Framework.IO.Csv
             return true;
         }
 
-        /// <summary>A field of the current record.</summary>
+        /// <summary>A field of the current record; a field the record lacks reads as empty.</summary>
         public string this[int field]
         {
-            get
-            {
-                if (_record != null && field >= 0 && field < _record.Length)
-                {
-                    return _record[field];
-                }
-                if (MissingFieldAction == MissingFieldAction.ReplaceByEmpty)
-                {
-                    return string.Empty;
-                }
-                throw new ArgumentOutOfRangeException(nameof(field), field, "The current record has no such field.");
-            }
+            get { return _record != null && field < _record.Length ? _record[field] : string.Empty; }
         }
 
         /// <summary>The current record as it stands in the file, without its line end.</summary>

@@ -143,16 +143,7 @@ namespace COBRASBackupEditor.Tests
         public void Remap_smtp_address_updates_the_subscriber_after_its_conflict_is_resolved()
         {
             Assert.True(DirectoryBackupDatabaseFunctions.BackupDatabaseFilesPresent(_dir + "UnityDBData_sample.mdb", false));
-            Page_2RemapSMTPAddress page2 = Page_2RemapSMTPAddress.Default;
-            page2.Show();
-            using (new Dialogs { FilePath = _dir + "smtp.csv" })
-            {
-                Ui.Click(page2, "btnSelectCSVFile_Click_1");
-            }
-            page2.checkSelectAll.Checked = true;
-
-            var page3 = new Page_3SMTPConflictHandling();
-            page3.Show();
+            Page_3SMTPConflictHandling page3 = ConflictPage<Page_3SMTPConflictHandling>(Page_2RemapSMTPAddress.Default, "btnSelectCSVFile_Click_1", "smtp.csv");
             var grid = Ui.Get<CustomDataGridView>(page3, "dataGridView");
             DataGridViewRow conflict = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Status"].Value.ToString() == "Conflict");
             Assert.Contains("Alice Green", conflict.Cells["Description"].Value.ToString());

@@ -96,19 +96,9 @@ namespace COBRASBackupEditor.Tests
             Assert.Contains(reason, Ui.LogText());
         }
 
-        /// <summary>Loads remap.csv, ticks every row and opens the conflict page on it.</summary>
         private Page_3Conflicthandling ConflictPage()
         {
-            Page2_RemapAliasOrExtension page2 = Page2_RemapAliasOrExtension.Default;
-            page2.Show();
-            using (new Dialogs { FilePath = _dir + "remap.csv" })
-            {
-                Ui.Click(page2, "btnSelectCSVFile_Click");
-            }
-            page2.checkSelectAll.Checked = true;
-            var page3 = new Page_3Conflicthandling();
-            page3.Show();
-            return page3;
+            return ConflictPage<Page_3Conflicthandling>(Page2_RemapAliasOrExtension.Default, "btnSelectCSVFile_Click", "remap.csv");
         }
 
         [Theory]
@@ -167,15 +157,7 @@ namespace COBRASBackupEditor.Tests
         [InlineData("cwhite@example.com", "Conflict on target backup file")]
         public void Save_of_an_smtp_conflict_refuses_a_bad_or_taken_address(string address, string message)
         {
-            Page_2RemapSMTPAddress page2 = Page_2RemapSMTPAddress.Default;
-            page2.Show();
-            using (new Dialogs { FilePath = _dir + "smtp.csv" })
-            {
-                Ui.Click(page2, "btnSelectCSVFile_Click_1");
-            }
-            page2.checkSelectAll.Checked = true;
-            var page3 = new Page_3SMTPConflictHandling();
-            page3.Show();
+            Page_3SMTPConflictHandling page3 = ConflictPage<Page_3SMTPConflictHandling>(Page_2RemapSMTPAddress.Default, "btnSelectCSVFile_Click_1", "smtp.csv");
             var grid = Ui.Get<CustomDataGridView>(page3, "dataGridView");
             DataGridViewRow conflict = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Status"].Value.ToString() == "Conflict");
             grid.CurrentCell = conflict.Cells["DisplayName"];

@@ -96,6 +96,20 @@ namespace COBRASBackupEditor.Tests
         {
             _errorDialogs.Dispose();
         }
+
+        /// <summary>Loads a CSV on a remap page, ticks every row and opens the conflict page on them.</summary>
+        protected T ConflictPage<T>(Form page2, string browse, string csv) where T : Form, new()
+        {
+            page2.Show();
+            using (new Dialogs { FilePath = _dir + csv })
+            {
+                Ui.Click(page2, browse);
+            }
+            Ui.Get<CheckBox>(page2, "checkSelectAll").Checked = true;
+            var page3 = new T();
+            page3.Show();
+            return page3;
+        }
     }
 
     /// <summary>
