@@ -189,19 +189,24 @@ namespace COBRASBackupEditor.Tests
         {
             string exe = Path.Combine(Ui.RepoRoot(), "src/bin/Debug/net48/COBRASBackupEditor.exe");
             var start = new System.Diagnostics.ProcessStartInfo("mono", exe) { UseShellExecute = false, RedirectStandardOutput = true };
-            using (var program = System.Diagnostics.Process.Start(start))
+            var program = System.Diagnostics.Process.Start(start);
+            System.Threading.Tasks.Task<string> output;
+            try
             {
-                string window = Ui.Run("xdotool", "search --sync --onlyvisible --pid " + program.Id + " --name \"COBRAS Backup Editor\"").Trim();
+                string window = Ui.Run("timeout", "60 xdotool search --sync --onlyvisible --pid " + program.Id + " --name \"COBRAS Backup Editor\"").Trim();
                 string height = Ui.Run("xdotool", "getwindowgeometry --shell " + window).Split('\n').Single(l => l.StartsWith("HEIGHT=")).Substring(7);
-                var output = program.StandardOutput.ReadLineAsync();
+                output = program.StandardOutput.ReadLineAsync();
                 // Help sits at the bottom left of the window
                 for (int i = 0; i < 20 && !output.Wait(500); i++)
                     Ui.Run("xdotool", "mousemove --window " + window + " 60 " + (int.Parse(height) - 33) + " click 1");
-                program.Kill();
-                Assert.True(output.IsCompleted, "Help opened nothing");
-                Assert.StartsWith("xdg-open: ", output.Result);
-                Assert.EndsWith("/Help/COBRASBackupEditorHelp.htm", output.Result);
             }
+            finally
+            {
+                program.Kill();
+            }
+            Assert.True(output.IsCompleted, "Help opened nothing");
+            Assert.StartsWith("xdg-open: ", output.Result);
+            Assert.EndsWith("/Help/COBRASBackupEditorHelp.htm", output.Result);
         }
     }
 }
