@@ -6,7 +6,7 @@ namespace Calranex.Utility
 {
     /// <summary>
     /// The program's log: one time-stamped line per call, in a file in a Logs folder beside the
-    /// exe (the temp folder when that cannot be written). The file is opened on first use and
+    /// exe. The file is opened on first use and
     /// reopened, for appending, after StopLogging.
     /// </summary>
     public static class Logger
@@ -122,19 +122,9 @@ namespace Calranex.Utility
 
             if (_currentLogFileName == null)
             {
-                string strName = "COBRASBackupEditor_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".log";
-                try
-                {
-                    string strFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs");
-                    Directory.CreateDirectory(strFolder);
-                    _currentLogFileName = Path.Combine(strFolder, strName);
-                    _writer = new StreamWriter(_currentLogFileName, true);
-                    return;
-                }
-                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
-                {
-                    _currentLogFileName = Path.Combine(Path.GetTempPath(), strName);
-                }
+                string strFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs");
+                Directory.CreateDirectory(strFolder);
+                _currentLogFileName = Path.Combine(strFolder, "COBRASBackupEditor_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".log");
             }
             _writer = new StreamWriter(_currentLogFileName, true);
         }

@@ -62,10 +62,6 @@ namespace System.Data.OleDb
         /// </summary>
         public DataTable GetSchema(string collectionName)
         {
-            if (collectionName != "Tables")
-            {
-                throw new ArgumentException("This stand-in provides only the Tables schema collection: " + collectionName);
-            }
             var tables = new DataTable("Tables");
             tables.Columns.Add("TABLE_NAME", typeof(string));
             tables.Columns.Add("TABLE_TYPE", typeof(string));

@@ -144,12 +144,9 @@ namespace COBRASBackupEditor.Tests
         {
             Assert.True(DirectoryBackupDatabaseFunctions.BackupDatabaseFilesPresent(_dir + "UnityDBData_sample.mdb", false));
             Page_3SMTPConflictHandling page3 = ConflictPage<Page_3SMTPConflictHandling>(Page_2RemapSMTPAddress.Default, "btnSelectCSVFile_Click_1", "smtp.csv");
-            var grid = Ui.Get<CustomDataGridView>(page3, "dataGridView");
-            DataGridViewRow conflict = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Status"].Value.ToString() == "Conflict");
+            DataGridViewRow conflict = Row(page3, r => r.Cells["Status"].Value.ToString() == "Conflict");
             Assert.Contains("Alice Green", conflict.Cells["Description"].Value.ToString());
-            grid.CurrentCell = conflict.Cells["DisplayName"];
-            Ui.Get<TextBox>(page3, "textNewSMTPAddress").Text = "mary.jones@example.com";
-            Ui.Click(page3, "buttonSave_Click");
+            Assert.Null(Save(page3, conflict, "textNewSMTPAddress", "mary.jones@example.com"));
             using (new Dialogs(DialogResult.No))
             {
                 Ui.Click(page3, "btnUpdate_Click");

@@ -111,8 +111,7 @@ namespace COBRASBackupEditor.Tests
         [InlineData("hgold", "")]
         public void Each_kind_of_conflict_is_found_in_the_backup(string oldAlias, string description)
         {
-            var grid = Ui.Get<CustomDataGridView>(ConflictPage(), "dataGridView");
-            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Old_Alias"].Value.ToString() == oldAlias);
+            DataGridViewRow row = Row(ConflictPage(), r => r.Cells["Old_Alias"].Value.ToString() == oldAlias);
             Assert.Equal(description, row.Cells["Description"].Value);
             Assert.Equal(description == "" ? "New" : "Conflict", row.Cells["Status"].Value.ToString());
         }
@@ -127,15 +126,10 @@ namespace COBRASBackupEditor.Tests
         public void Save_of_an_edited_conflict_checks_the_new_extension(string extension, string message)
         {
             Page_3Conflicthandling page = ConflictPage();
-            var grid = Ui.Get<CustomDataGridView>(page, "dataGridView");
-            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Old_Alias"].Value.ToString() == "agreen");
-            grid.CurrentCell = row.Cells["DisplayName"];
-            Ui.Get<TextBox>(page, "textNewExtension").Text = extension;
-            using (var dialogs = new Dialogs())
-            {
-                Ui.Click(page, "buttonSave_Click");
-                if (message != null) Assert.Contains(message, dialogs.Shown.Single());
-            }
+            DataGridViewRow row = Row(page, r => r.Cells["Old_Alias"].Value.ToString() == "agreen");
+            string shown = Save(page, row, "textNewExtension", extension);
+            if (message == null) Assert.Null(shown);
+            else Assert.Contains(message, shown);
             Assert.Equal(message == null ? "New" : "Conflict", row.Cells["Status"].Value.ToString());
         }
 
@@ -158,15 +152,8 @@ namespace COBRASBackupEditor.Tests
         public void Save_of_an_smtp_conflict_refuses_a_bad_or_taken_address(string address, string message)
         {
             Page_3SMTPConflictHandling page3 = ConflictPage<Page_3SMTPConflictHandling>(Page_2RemapSMTPAddress.Default, "btnSelectCSVFile_Click_1", "smtp.csv");
-            var grid = Ui.Get<CustomDataGridView>(page3, "dataGridView");
-            DataGridViewRow conflict = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["Status"].Value.ToString() == "Conflict");
-            grid.CurrentCell = conflict.Cells["DisplayName"];
-            Ui.Get<TextBox>(page3, "textNewSMTPAddress").Text = address;
-            using (var dialogs = new Dialogs())
-            {
-                Ui.Click(page3, "buttonSave_Click");
-                Assert.Contains(message, dialogs.Shown.Single());
-            }
+            DataGridViewRow conflict = Row(page3, r => r.Cells["Status"].Value.ToString() == "Conflict");
+            Assert.Contains(message, Save(page3, conflict, "textNewSMTPAddress", address));
             Assert.Equal("Conflict", conflict.Cells["Status"].Value.ToString());
         }
 

@@ -110,6 +110,24 @@ namespace COBRASBackupEditor.Tests
             page3.Show();
             return page3;
         }
+
+        /// <summary>The one row of a conflict page's grid that fits.</summary>
+        protected static DataGridViewRow Row(Form page3, Func<DataGridViewRow, bool> fits)
+        {
+            return Ui.Get<CustomDataGridView>(page3, "dataGridView").Rows.Cast<DataGridViewRow>().Single(fits);
+        }
+
+        /// <summary>Selects a row of a conflict page, types a new value and saves; gives the message shown, if any.</summary>
+        protected static string Save(Form page3, DataGridViewRow row, string textBox, string value)
+        {
+            Ui.Get<CustomDataGridView>(page3, "dataGridView").CurrentCell = row.Cells["DisplayName"];
+            Ui.Get<TextBox>(page3, textBox).Text = value;
+            using (var dialogs = new Dialogs())
+            {
+                Ui.Click(page3, "buttonSave_Click");
+                return dialogs.Shown.SingleOrDefault();
+            }
+        }
     }
 
     /// <summary>
