@@ -717,55 +717,58 @@ namespace Calranex.COBRAS.Backup.Editor
             {
                 try
                 {
-                    var reader = cmd.ExecuteReader();
-
-                    if (reader == null || reader.HasRows != true)
+                    using (var reader = cmd.ExecuteReader())
                     {
-                        // Having no secure messages counts as a valid password, so callers can go
-                        // on without one.
-                        return true;
-                    }
 
-                    // UnPackBlobFromMdb reads the current row, so the reader must be moved onto
-                    // the first row first.
-                    reader.Read();
+                        if (reader == null || reader.HasRows != true)
+                        {
+                            // Having no secure messages counts as a valid password, so callers can go
+                            // on without one.
+                            return true;
+                        }
 
-                    if (UnPackBlobFromMdb(reader, "MessageAttachment", testFileGuid) != true)
-                    {
-                        Logger.Log("(error) unpacking test file in IsSecureMessagePasswordValid", true, true);
-                        return false;
-                    }
+                        // UnPackBlobFromMdb reads the current row, so the reader must be moved onto
+                        // the first row first.
+                        reader.Read();
 
-                    // These settings stay on the shared zip object and also apply to later
-                    // UnzipFile calls.
-                    _zip.Encryption = 3;
-                    _zip.EncryptKeyLength = 128;
-                    _zip.DecryptPassword = pPassword;
+                        if (UnPackBlobFromMdb(reader, "MessageAttachment", testFileGuid) != true)
+                        {
+                            Logger.Log("(error) unpacking test file in IsSecureMessagePasswordValid", true, true);
+                            return false;
+                        }
 
-                    // A zip that fails to open is reported as a wrong password.
-                    if (_zip.OpenZip(testFileGuid) != true)
-                    {
-                        return false;
-                    }
+                        // These settings stay on the shared zip object and also apply to later
+                        // UnzipFile calls.
+                        _zip.Encryption = 3;
+                        _zip.EncryptKeyLength = 128;
+                        _zip.DecryptPassword = pPassword;
 
-                    bool result = _zip.VerifyPassword();
-                    if (result)
-                    {
-                        SecureMessagePassword = pPassword;
-                    }
-                    _zip.CloseZip();
-                    // The test copy of the attachment is only used to check the password, so a
-                    // failed delete does not change the result.
-                    try
-                    {
-                        File.Delete(testFileGuid);
-                    }
-                    catch
-                    {
-                        // ignored
-                    }
+                        // A zip that fails to open is reported as a wrong password.
+                        if (_zip.OpenZip(testFileGuid) != true)
+                        {
+                            File.Delete(testFileGuid);
+                            return false;
+                        }
 
-                    return result;
+                        bool result = _zip.VerifyPassword();
+                        if (result)
+                        {
+                            SecureMessagePassword = pPassword;
+                        }
+                        _zip.CloseZip();
+                        // The test copy of the attachment is only used to check the password, so a
+                        // failed delete does not change the result.
+                        try
+                        {
+                            File.Delete(testFileGuid);
+                        }
+                        catch
+                        {
+                            // ignored
+                        }
+
+                        return result;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -1036,6 +1039,7 @@ namespace Calranex.COBRAS.Backup.Editor
 
             // save all the ZIP entries to the target directory
             int count = _zip.Unzip(pTargetFolderPath);
+            _zip.CloseZip();
             
             if (pDeleteZipFile)
             {

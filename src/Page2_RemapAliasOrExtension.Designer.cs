@@ -295,6 +295,9 @@ namespace Calranex.COBRAS.Backup.Editor
 				txtCSVFileLocation.Text = strCSVFilename.Trim();
 
 				Cursor = Cursors.WaitCursor;
+				// The rows of an earlier file go first, so a file refused below leaves none for Next.
+				checkSelectAll.Visible = false;
+				CSVdataGridView.DataSource = null;
 
 				//Open CSV file and populate dataset
 				if (ExtendedCSVFileFunctions.ConnectAndGetDataFromCsv(strCSVFilename, out dtCSVContents)) {

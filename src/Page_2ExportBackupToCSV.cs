@@ -266,8 +266,8 @@ namespace Calranex.COBRAS.Backup.Editor
 			{
 				case "all users":
 					// Sort column names are read by position from whatever table _mdbDataTable
-					// holds right now. The names therefore follow that table's column order, not
-					// the order of the query below.
+					// holds right now: the table set up by InitalizeMDBDataTable or an earlier
+					// result, both in the column order of the query below after "selected".
 					sortByColumn = _mdbDataTable.Columns[1].ColumnName;
 					break;
 				case "users with this extension":
@@ -461,6 +461,7 @@ namespace Calranex.COBRAS.Backup.Editor
 			{
 				_mdbDataTable.DefaultView.Sort = "[" + sortByColumn + "] asc";
 				ExportCSVGrid.DataSource = _mdbDataTable.DefaultView.Table;
+				AddMDBDataToGrid();
 				lblRowsInGrid.Text = "Users in grid: " + ExportCSVGrid.Rows.Count;
 			}
 			if (_mdbDataTable != null)
@@ -624,7 +625,7 @@ namespace Calranex.COBRAS.Backup.Editor
             if (!string.IsNullOrEmpty(UnityServerName))
             {
                 DateTime dBackupTime = Convert.ToDateTime(DirectoryBackupDatabaseFunctions.GetSingleValueFromQuery("Select BackupStartTime from VersionInfo where UnityServerName=?", false, "", UnityServerName));
-                modifiedTime = string.Format("{0:yyMMdd_hh_mm_ss}", dBackupTime);
+                modifiedTime = string.Format("{0:yyMMdd_HH_mm_ss}", dBackupTime);
             }
             else
             {
@@ -632,8 +633,8 @@ namespace Calranex.COBRAS.Backup.Editor
                 return string.Empty;
             }
             // Every dot in the server name and time becomes an underscore. For example, server
-            // "s.x" gives "UnityDBData_s_x_" followed by the backup time in the yyMMdd_hh_mm_ss
-            // pattern and ".CSV". In that pattern, hh is the 12-hour clock.
+            // "s.x" gives "UnityDBData_s_x_" followed by the backup time in the yyMMdd_HH_mm_ss
+            // pattern and ".CSV". In that pattern, HH is the 24-hour clock.
             sCsvFileName = ("UnityDBData_" + UnityServerName.Trim() + "_" + modifiedTime.Trim()).Replace(".", "_") + ".CSV";
 
             //Check if the CSV file already exists, asks the user if should overwrite it.
@@ -791,36 +792,44 @@ namespace Calranex.COBRAS.Backup.Editor
         /// </summary>
         private void AddUsersByExtensionRange(ulong pExtensionStart, ulong pExtensionEnd)
         {
-            if (pExtensionEnd < pExtensionStart)
+            // Every way out of the worker, a failed query or an exception included, closes the
+            // splash, or the caller's ShowDialog never returns.
+            try
             {
-                Logger.Log("(error) invalid extension ranges passed to AddUsersbyExtensionRange on Page_2ExportBackupToCSV. Low=" + pExtensionStart + ", high=" + pExtensionEnd, true, true, false, false, false, false, false);
-                return;
-            }
-            //Clear existing datatable data and setup the datatable columns
-            InitalizeMDBDataTable();
-            checkSelectAll.Checked = false;
-            System.Data.DataTable Dtbl;
-            if (!DirectoryBackupDatabaseFunctions.FillDataTableBlocking("SELECT ObjectID, DTMFAccessID FROM Subscribers", out Dtbl))
-            {
-                Logger.Log("(error) fetching users for extension check in AddUsersByExtensionRange in Page_2ExportBackupToCSV:", true, true, false, false, false, false, false);
-                return;
-            }
-            ulong iExtension;
+                if (pExtensionEnd < pExtensionStart)
+                {
+                    Logger.Log("(error) invalid extension ranges passed to AddUsersbyExtensionRange on Page_2ExportBackupToCSV. Low=" + pExtensionStart + ", high=" + pExtensionEnd, true, true, false, false, false, false, false);
+                    return;
+                }
+                //Clear existing datatable data and setup the datatable columns
+                InitalizeMDBDataTable();
+                checkSelectAll.Checked = false;
+                System.Data.DataTable Dtbl;
+                if (!DirectoryBackupDatabaseFunctions.FillDataTableBlocking("SELECT ObjectID, DTMFAccessID FROM Subscribers", out Dtbl))
+                {
+                    Logger.Log("(error) fetching users for extension check in AddUsersByExtensionRange in Page_2ExportBackupToCSV:", true, true, false, false, false, false, false);
+                    return;
+                }
+                ulong iExtension;
 
-            foreach (DataRow drow in Dtbl.Rows)
-            {
-                if (!ulong.TryParse(drow["DTMFAccessID"].ToString(), out iExtension))
+                foreach (DataRow drow in Dtbl.Rows)
                 {
-                    Logger.Log("(error) converting extension to unsigned long in AddUserByExtensionRange on Page_2ExportBackupToCSV:" + drow["DTMFAccessId"].ToString(), true, true, false, false, false, false, false);
-                    //Do not process this user and continue with next
+                    if (!ulong.TryParse(drow["DTMFAccessID"].ToString(), out iExtension))
+                    {
+                        Logger.Log("(error) converting extension to unsigned long in AddUserByExtensionRange on Page_2ExportBackupToCSV:" + drow["DTMFAccessId"].ToString(), true, true, false, false, false, false, false);
+                        //Do not process this user and continue with next
+                    }
+                    else if ((iExtension <= pExtensionEnd) & (iExtension >= pExtensionStart))
+                    {
+                        AddSubscriberByObjectId(drow["ObjectId"].ToString());
+                    }
                 }
-                else if ((iExtension <= pExtensionEnd) & (iExtension >= pExtensionStart))
-                {
-                    AddSubscriberByObjectId(drow["ObjectId"].ToString());
-                }
+                Dtbl.Dispose();
             }
-            Dtbl.Dispose();
-            CloseSplashOnMainThread();
+            finally
+            {
+                CloseSplashOnMainThread();
+            }
         }
 
         /// <summary>
@@ -892,7 +901,8 @@ namespace Calranex.COBRAS.Backup.Editor
         }
 
         /// <summary>
-        /// Purpose: A function that will setup the data table columns for the subscriber grid
+        /// Purpose: A function that will setup the data table columns for the subscriber grid, in the
+        /// order of the search query, as the sort columns are picked by index
         /// </summary>
         private void InitalizeMDBDataTable()
         {
@@ -906,9 +916,9 @@ namespace Calranex.COBRAS.Backup.Editor
             _mdbDataTable.CaseSensitive = false;
             _mdbDataTable.Columns.Add("selected", typeof(bool), "");
             _mdbDataTable.Columns.Add("alias", typeof(string));
-            _mdbDataTable.Columns.Add("dtmfaccessid", typeof(string));
             _mdbDataTable.Columns.Add("displayname", typeof(string));
             _mdbDataTable.Columns.Add("smtpaddress", typeof(string));
+            _mdbDataTable.Columns.Add("dtmfaccessid", typeof(string));
         }
 
         /// <summary>

@@ -81,6 +81,9 @@ namespace Calranex.COBRAS.Backup.Editor
                 getSelectedFile = ofd.FileName.ToString().Trim();
                 txtCSVFileLocation.Text = getSelectedFile.Trim();
                 this.Cursor = Cursors.WaitCursor;
+                // The rows of an earlier file go first, so a file refused below leaves none for Next.
+                checkSelectAll.Visible = false;
+                CSVdataGridView.DataSource = null;
 
                 if (ExtendedCSVFileFunctions.ConnectAndGetDataFromCsv(getSelectedFile, out dtCSVTable))
                 {

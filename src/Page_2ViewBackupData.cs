@@ -297,12 +297,14 @@ namespace Calranex.COBRAS.Backup.Editor
                     Logger.Log("(error) invalid user selection encountered in butAddUsers_Click on Page_2ViewBackupData.cs:", true, true, false, false, false, false, false);
                     return;
             }
-            // A search that fails to fill the table is logged and returns without restoring the
-            // cursor or the button.
+            // A search that fails to fill the table is logged, and the cursor and the button are
+            // restored so that the user can search again.
             if (selectSql.Length == 0) return;
             if (!DirectoryBackupDatabaseFunctions.FillDataTableBlocking(selectSql, out dtMDBUser))
             {
                 Logger.Log("(error) fetching subscribers from MDB with: ' " + selectSql + " ' on Page_2ViewBackupData", true, true, false, false, false, false, false);
+                this.Cursor = Cursors.Default;
+                buttonAddUsers.Enabled = true;
                 return;
             }
             if (dtMDBUser.Rows.Count == 0)
@@ -324,51 +326,59 @@ namespace Calranex.COBRAS.Backup.Editor
 
         private void AddUsersByExtensionRange(UInt64 pExtensionStart, UInt64 pExtensionEnd)
         {
-            DataTable dtUsers;
-            // The caller has already checked the order of the bounds, and this repeats the check
-            // for any other caller.
-            if (pExtensionEnd < pExtensionStart)
+            // Every way out of the worker, a failed query or an exception included, closes the
+            // splash, or the caller's ShowDialog never returns.
+            try
             {
-                Logger.Log("(error) invalid extension ranges passed to AddUsersbyExtensionRange on Page_2ViewBackupData. Low=" 
-                    + pExtensionStart.ToString() + ", high=" + pExtensionEnd.ToString(), true, true, false, false, false, false, false);
+                DataTable dtUsers;
+                // The caller has already checked the order of the bounds, and this repeats the check
+                // for any other caller.
+                if (pExtensionEnd < pExtensionStart)
+                {
+                    Logger.Log("(error) invalid extension ranges passed to AddUsersbyExtensionRange on Page_2ViewBackupData. Low=" 
+                        + pExtensionStart.ToString() + ", high=" + pExtensionEnd.ToString(), true, true, false, false, false, false, false);
+                    return;
+                }
+
+                System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
+                // get a list of users based on the extension in the subscriber table
+                if (!DirectoryBackupDatabaseFunctions.FillDataTableBlocking("SELECT ObjectID, DTMFAccessID FROM Subscribers",
+                    out dtUsers))
+                {
+                    Logger.Log("(error) fetching users for extension check in AddUsersByExtensionRange on Page_2ViewBackupData:",
+                               true, true, false, false, false, false, false);
+                    return;
+                }
+
+                UInt64 extensionVal;
+
+                // iterate through the users to find the ones within the range specified
+
+                foreach (DataRow dr in dtUsers.Rows)
+                {
+                    // Extensions that do not parse as an unsigned number, such as ones containing
+                    // letters or left empty, are logged and skipped. They never fall inside a range.
+                    if (!UInt64.TryParse(dr["DTMFAccessID"].ToString(), out extensionVal))
+                    {
+                        Logger.Log("(error) converting extension to unsigned long in AddUserByExtensionRange on Page_2ViewBackupData:"
+                            + dr["DTMFAccessId"].ToString(),true, true, false, false, false, false, false);
+                        continue;
+                    }
+                    // Both bounds are inclusive. A range of 4000 to 4099 includes 4000 and 4099.
+                    if (extensionVal <= pExtensionEnd && extensionVal >= pExtensionStart)
+                    {
+                        // Each subscriber in range costs one further query to fetch its details.
+                        AddSubscriberByObjectId(dr["ObjectId"].ToString());
+                    }
+                }
+                dtUsers.Dispose();
+
                 return;
             }
-
-            System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-            // get a list of users based on the extension in the subscriber table
-            if (!DirectoryBackupDatabaseFunctions.FillDataTableBlocking("SELECT ObjectID, DTMFAccessID FROM Subscribers",
-                out dtUsers))
+            finally
             {
-                Logger.Log("(error) fetching users for extension check in AddUsersByExtensionRange on Page_2ViewBackupData:",
-                           true, true, false, false, false, false, false);
-                return;
+                CloseSplashOnMainThread();
             }
-
-            UInt64 extensionVal;
-
-            // iterate through the users to find the ones within the range specified
-
-            foreach (DataRow dr in dtUsers.Rows)
-            {
-                // Extensions that do not parse as an unsigned number, such as ones containing
-                // letters or left empty, are logged and skipped. They never fall inside a range.
-                if (!UInt64.TryParse(dr["DTMFAccessID"].ToString(), out extensionVal))
-                {
-                    Logger.Log("(error) converting extension to unsigned long in AddUserByExtensionRange on Page_2ViewBackupData:"
-                        + dr["DTMFAccessId"].ToString(),true, true, false, false, false, false, false);
-                    continue;
-                }
-                // Both bounds are inclusive. A range of 4000 to 4099 includes 4000 and 4099.
-                if (extensionVal <= pExtensionEnd && extensionVal >= pExtensionStart)
-                {
-                    // Each subscriber in range costs one further query to fetch its details.
-                    AddSubscriberByObjectId(dr["ObjectId"].ToString());
-                }
-            }
-            dtUsers.Dispose();
-            CloseSplashOnMainThread();
-
-            return;
         }
 
         private bool AddSubscriberByObjectId(string pSubscriberObjectId)

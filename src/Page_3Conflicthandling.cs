@@ -282,7 +282,7 @@ namespace Calranex.COBRAS.Backup.Editor
                     if (!string.IsNullOrEmpty(strOldAlias))
                         drMemberList = dtMemberList.Select("Alias='" + strOldAlias.Replace("'", "''") + "'");
 
-                    if(drMemberList.Length == 0)
+                    if(drMemberList == null || drMemberList.Length == 0)
                         continue;
 
                     strWhere = string.Empty;
@@ -346,9 +346,9 @@ namespace Calranex.COBRAS.Backup.Editor
                 return;
             }
             // Compares against New_Alias in every row of the table. Matching ignores case because
-            // the table's CaseSensitive is false. A single matching row counts as a clash within
-            // the grid.
-            if (this.textNewAlias.Enabled == true && !string.IsNullOrEmpty(this.textNewAlias.Text) && _dtSelectedUsersToUpdate.Select("New_Alias='" + this.textNewAlias.Text.ToString().Trim().Replace("'", "''") + "'").Length == 1)
+            // the table's CaseSensitive is false. Any matching row counts as a clash within the
+            // grid.
+            if (this.textNewAlias.Enabled == true && !string.IsNullOrEmpty(this.textNewAlias.Text) && _dtSelectedUsersToUpdate.Select("New_Alias='" + this.textNewAlias.Text.ToString().Trim().Replace("'", "''") + "'").Length > 0)
             {
                 MessageBox.Show("Conflict within new alias for subscriber.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 this.textNewAlias.Focus();
@@ -365,7 +365,7 @@ namespace Calranex.COBRAS.Backup.Editor
                 }
                 // Matches the extension with and without a leading plus, so "4420" and "+4420"
                 // clash.
-                if (_dtSelectedUsersToUpdate.Select("New_Extension LIKE '" + strNewExtension + "' OR New_Extension LIKE '+" + strNewExtension + "'").Length == 1)
+                if (_dtSelectedUsersToUpdate.Select("New_Extension LIKE '" + strNewExtension + "' OR New_Extension LIKE '+" + strNewExtension + "'").Length > 0)
                 {
                     MessageBox.Show("Conflict within new extension for subscriber.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     this.textNewExtension.Focus();
@@ -625,40 +625,47 @@ namespace Calranex.COBRAS.Backup.Editor
 
         private void BackgroundLoadData()
         {
-            // Runs on the worker thread started in ReloadData.
-            _dtSelectedUsersToUpdate.Clear();
-
-            #region Reading ambiguous users 
-            List<UserObjectDetails> lstSelectedUsers = Page2_RemapAliasOrExtension.Default.GetSelectedUsers();
-            foreach (UserObjectDetails userDetails in lstSelectedUsers)
+            // Every way out of the worker, an exception included, closes the splash, or
+            // ReloadData's ShowDialog never returns.
+            try
             {
-                string strError = string.Empty;
-                string strShortError = string.Empty;
-                MatchType matchType;
-               
-                int textNewExtensionLength = userDetails.New_Extension.Length;
-                string oldtextNewExtension = userDetails.New_Extension;
-                // Same plus stripping as in the save handler. userDetails is changed in place here
-                // and restored before it is added to the grid, so the grid shows the extension as
-                // it was entered.
-                if (userDetails.New_Extension.StartsWith("+"))
-                    userDetails.New_Extension = userDetails.New_Extension.Substring(1, textNewExtensionLength - 1);
+                // Runs on the worker thread started in ReloadData.
+                _dtSelectedUsersToUpdate.Clear();
 
-                if (ConflictsInAccessDatabase(userDetails.New_Extension, userDetails.PartitionObjectID, userDetails.New_Alias, userDetails.ObjectID, out strError, out strShortError))
+                #region Reading ambiguous users 
+                List<UserObjectDetails> lstSelectedUsers = Page2_RemapAliasOrExtension.Default.GetSelectedUsers();
+                foreach (UserObjectDetails userDetails in lstSelectedUsers)
                 {
-                    matchType = MatchType.Conflict;
-                }
-                else {
-                    matchType = MatchType.New;
-                }
+                    string strError = string.Empty;
+                    string strShortError = string.Empty;
+                    MatchType matchType;
+               
+                    int textNewExtensionLength = userDetails.New_Extension.Length;
+                    string oldtextNewExtension = userDetails.New_Extension;
+                    // Same plus stripping as in the save handler. userDetails is changed in place here
+                    // and restored before it is added to the grid, so the grid shows the extension as
+                    // it was entered.
+                    if (userDetails.New_Extension.StartsWith("+"))
+                        userDetails.New_Extension = userDetails.New_Extension.Substring(1, textNewExtensionLength - 1);
 
-                userDetails.New_Extension = oldtextNewExtension;
+                    if (ConflictsInAccessDatabase(userDetails.New_Extension, userDetails.PartitionObjectID, userDetails.New_Alias, userDetails.ObjectID, out strError, out strShortError))
+                    {
+                        matchType = MatchType.Conflict;
+                    }
+                    else {
+                        matchType = MatchType.New;
+                    }
 
-                AddUserToGrid(userDetails.Old_Alias, userDetails.New_Alias, userDetails.Old_Extension, userDetails.New_Extension, userDetails.ObjectID, userDetails.PartitionObjectID, userDetails.DisplayName, strShortError, matchType);
+                    userDetails.New_Extension = oldtextNewExtension;
+
+                    AddUserToGrid(userDetails.Old_Alias, userDetails.New_Alias, userDetails.Old_Extension, userDetails.New_Extension, userDetails.ObjectID, userDetails.PartitionObjectID, userDetails.DisplayName, strShortError, matchType);
+                }
+                #endregion
             }
-            #endregion
-
-            CloseSplashOnMainThread();
+            finally
+            {
+                CloseSplashOnMainThread();
+            }
         }
 
         private void AddUserToGrid(string pOld_Alias, string pNew_Alias, string pOld_Extension, string pNew_Extension, string pObjectID, string pPartitionObjectID, string pDisplayName, string pOverwriteDescription, MatchType pMatchType)

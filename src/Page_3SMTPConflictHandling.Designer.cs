@@ -367,7 +367,7 @@ namespace Calranex.COBRAS.Backup.Editor
             }
             else if (!string.IsNullOrEmpty(textNewSMTPAddress.Text))
             {
-                if (_dtSelectedSMTPAddressToUpdate.Select("New_SMTPAddress='" + textNewSMTPAddress.Text.ToString().Trim() + "'").Length == 1)
+                if (_dtSelectedSMTPAddressToUpdate.Select("New_SMTPAddress='" + textNewSMTPAddress.Text.ToString().Trim() + "'").Length > 0)
                 {
                     MessageBox.Show("Conflict within new SMTP address for subscriber.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -453,6 +453,7 @@ namespace Calranex.COBRAS.Backup.Editor
                 else
                 {
                     Calranex.Utility.Logger.Log("(error) Unable to update COBRAS backup file for more info please look into log file.", true, true, false, false, true, false, false);
+                    btnUpdate.Enabled = true;
                     return;
                 }
             }
@@ -528,27 +529,34 @@ namespace Calranex.COBRAS.Backup.Editor
 
         private void BackgroundLoadData()
         {
-            string strShortError = string.Empty;
-            string overWriteDescription = string.Empty;
-            _dtSelectedSMTPAddressToUpdate.Clear();
-
-            foreach (UserObjectDetails user in Page_2RemapSMTPAddress.Default.GetSelectedSMTPAddress())
+            // Every way out of the worker, an exception included, closes the splash, or
+            // ReloadData's ShowDialog never returns.
+            try
             {
-                MatchType matchType;
-                if (ConflictsInAccessDatabase(user.New_SMTPAddress, user.PartitionObjectID,
-                                              user.Old_Alias, user.ObjectID,
-                                              out overWriteDescription, out strShortError))
-                {
-                    matchType = MatchType.Conflict;
-                }
-                else
-                {
-                    matchType = MatchType.New;
-                }
-                AddUserToGrid(user.Old_Alias, user.Old_SMTPAddress, user.New_SMTPAddress, user.ObjectID, user.PartitionObjectID, user.DisplayName, strShortError, matchType);
-            }
+                string strShortError = string.Empty;
+                string overWriteDescription = string.Empty;
+                _dtSelectedSMTPAddressToUpdate.Clear();
 
-            CloseSplashOnMainThread();
+                foreach (UserObjectDetails user in Page_2RemapSMTPAddress.Default.GetSelectedSMTPAddress())
+                {
+                    MatchType matchType;
+                    if (ConflictsInAccessDatabase(user.New_SMTPAddress, user.PartitionObjectID,
+                                                  user.Old_Alias, user.ObjectID,
+                                                  out overWriteDescription, out strShortError))
+                    {
+                        matchType = MatchType.Conflict;
+                    }
+                    else
+                    {
+                        matchType = MatchType.New;
+                    }
+                    AddUserToGrid(user.Old_Alias, user.Old_SMTPAddress, user.New_SMTPAddress, user.ObjectID, user.PartitionObjectID, user.DisplayName, strShortError, matchType);
+                }
+            }
+            finally
+            {
+                CloseSplashOnMainThread();
+            }
         }
         #endregion
         #region Column Management
@@ -610,7 +618,7 @@ namespace Calranex.COBRAS.Backup.Editor
         #region Conflict Handler
         public static bool IsValidEmail(string smtpaddress)
         {
-            Regex objNotEmailPattern = new Regex("^([a-zA-Z0-9_\\-\\.]+)@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.)|(([a-zA-Z0-9\\-]+\\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\\]?)$");
+            Regex objNotEmailPattern = new Regex("^([a-zA-Z0-9_\\-\\.]+)@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.)|(([a-zA-Z0-9\\-]+\\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\\]?)$");
             if (objNotEmailPattern.IsMatch(smtpaddress))
             {
                 return true;

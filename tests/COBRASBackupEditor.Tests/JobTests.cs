@@ -94,7 +94,7 @@ namespace COBRASBackupEditor.Tests
             {
                 Ui.Click(page, "btnExport_Click");
             }
-            string[] lines = File.ReadAllLines(_dir + "UnityDBData_UNITY01_240305_02_30_15.CSV");
+            string[] lines = File.ReadAllLines(_dir + "UnityDBData_UNITY01_240305_14_30_15.CSV");
             Assert.Equal("OLD_ALIAS,NEW_ALIAS,OLD_EXTENSION,NEW_EXTENSION,OLD_SMTPADDRESS,NEW_SMTPADDRESS", lines[0]);
             Assert.Equal(new[] { "\"cwhite\",\"\",\"5000\",\"\",\"cwhite@example.com\",\"\"", "\"ewhite\",\"\",\"4303\",\"\",\"ewhite@example.com\",\"\"" },
                          lines.Skip(1).OrderBy(l => l));
@@ -147,6 +147,20 @@ namespace COBRASBackupEditor.Tests
             DataGridViewRow conflict = Row(page3, r => r.Cells["Status"].Value.ToString() == "Conflict");
             Assert.Contains("Alice Green", conflict.Cells["Description"].Value.ToString());
             Assert.Null(Save(page3, conflict, "textNewSMTPAddress", "mary.jones@example.com"));
+            // another program writing to the backup: Update fails (after SQLite's 30 s wait) and stays on for a retry
+            var writer = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sqlite3", _dir + "UnityDBData_sample.mdb")
+                                                          { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            writer.StandardInput.WriteLine("BEGIN IMMEDIATE; UPDATE COS SET DisplayName=DisplayName; SELECT 'locked';");
+            Assert.Equal("locked", writer.StandardOutput.ReadLine());
+            using (var dialogs = new Dialogs())
+            {
+                Ui.Click(page3, "btnUpdate_Click");
+                Assert.Contains("Unable to update COBRAS backup file", dialogs.Shown.Single());
+            }
+            writer.StandardInput.WriteLine("COMMIT;");
+            writer.StandardInput.Close();
+            writer.WaitForExit();
+            Assert.True(Ui.Get<Button>(page3, "btnUpdate").Enabled);
             using (new Dialogs(DialogResult.No))
             {
                 Ui.Click(page3, "btnUpdate_Click");

@@ -37,6 +37,48 @@ namespace COBRASBackupEditor.Tests
             page.Hide();
         }
 
+        [Fact]
+        public void A_search_whose_subscriber_query_fails_closes_the_splash_and_leaves_view_usable()
+        {
+            // a backup whose Subscribers table has no DTMFAccessID column: every subscriber search fails
+            Ui.Run("sqlite3", _dir + "UnityDBData_sample.mdb \"ALTER TABLE Subscribers RENAME COLUMN DTMFAccessID TO Extension\"");
+            Assert.True(DirectoryBackupDatabaseFunctions.BackupDatabaseFilesPresent(_dir + "UnityDBData_sample.mdb", false));
+            var view = new Page_2ViewBackupData();
+            view.Show();
+            Ui.Click(view, "butAddUsers_Click"); // All users
+            Assert.True(Ui.Get<Button>(view, "buttonAddUsers").Enabled);
+
+            var export = new Page_2ExportBackupToCSV();
+            export.Show();
+            foreach (Form page in new Form[] { view, export })
+            {
+                Ui.Get<ComboBox>(page, "comboObjectSelectionType").SelectedIndex = 2; // extension range
+                Ui.Get<TextBox>(page, "textExtLow").Text = "4300";
+                Ui.Get<TextBox>(page, "textExtHigh").Text = "4399";
+            }
+            // a splash still up after ten seconds is one that nothing closes
+            bool stuck = false;
+            using (var guard = new Timer { Interval = 10000 })
+            using (var dialogs = new Dialogs())
+            {
+                guard.Tick += (sender, e) =>
+                {
+                    foreach (var splash in Application.OpenForms.OfType<Calranex.Utility.FrmSplashScreen>().Where(f => f.Visible).ToList())
+                    {
+                        stuck = true;
+                        splash.Close();
+                    }
+                };
+                guard.Start();
+                Ui.Click(view, "butAddUsers_Click");
+                Ui.Click(export, "buttonAddRowsToGrid_Click");
+                Assert.All(dialogs.Shown, shown => Assert.Contains("No subscriber found under specified extension range", shown));
+            }
+            Assert.False(stuck);
+            view.Hide();
+            export.Hide();
+        }
+
         [Theory]
         [InlineData(false, "", false, "You must load subscriber records first")]
         [InlineData(true, "", true, "You must select a output root folder")]
@@ -65,7 +107,7 @@ namespace COBRASBackupEditor.Tests
             Ui.Click(page, "buttonAddRowsToGrid_Click");
             Ui.Get<CheckBox>(page, "checkSelectAll").Checked = true;
             Ui.Get<TextBox>(page, "txtCSVFileLocation").Text = _dir;
-            string csv = _dir + "UnityDBData_UNITY01_240305_02_30_15.CSV";
+            string csv = _dir + "UnityDBData_UNITY01_240305_14_30_15.CSV";
             File.WriteAllText(csv, "kept");
             using (var dialogs = new Dialogs(DialogResult.No))
             {
