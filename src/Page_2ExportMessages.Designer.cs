@@ -1,515 +1,301 @@
 using System;
-using System.Linq;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Calranex.COBRAS.Backup.Editor
 {
-    public partial class Page_2ExportMessages : System.Windows.Forms.Form
+    public partial class Page_2ExportMessages
     {
-        #region Form code
+        private System.ComponentModel.IContainer components;
 
-        private static Page_2ExportMessages _defaultInstance;
-
-        public static Page_2ExportMessages Default
+        protected override void Dispose(bool disposing)
         {
-            get
+            // InitializeComponent never assigns components, so it stays null here and only the
+            // base disposal runs.
+            if (disposing && components != null)
             {
-                if (_defaultInstance == null)
-                {
-                    _defaultInstance = new Page_2ExportMessages();
-                    _defaultInstance.FormClosed += DefaultInstance_FormClosed;
-                }
-                return _defaultInstance;
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.ComponentModel.ComponentResourceManager _resources = new System.ComponentModel.ComponentResourceManager(typeof(Page_2ExportMessages));
+            this.checkSelectAll = new System.Windows.Forms.CheckBox();
+            this.txtExportLocation = new System.Windows.Forms.TextBox();
+            this.lblRowsInGrid = new System.Windows.Forms.Label();
+            this.btnSelectCSVFile = new System.Windows.Forms.Button();
+            this.lblCSVView = new System.Windows.Forms.Label();
+            this.groupBoxSelectCSVFile = new System.Windows.Forms.GroupBox();
+            this.buttonExtractMessages = new System.Windows.Forms.Button();
+            this.butPrevious = new System.Windows.Forms.Button();
+            this.btnExit = new System.Windows.Forms.Button();
+            this.buttonAddRowsToGrid = new System.Windows.Forms.Button();
+            this.comboObjectSelectionType = new System.Windows.Forms.ComboBox();
+            this.textGeneric = new System.Windows.Forms.TextBox();
+            this.dataGridView = new Calranex.COBRAS.Backup.Editor.CustomDataGridView();
+            this.folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
+            this.groupBoxSelectCSVFile.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // checkSelectAll
+            // 
+            this.checkSelectAll.AutoSize = true;
+            this.checkSelectAll.Location = new System.Drawing.Point(342, 205);
+            this.checkSelectAll.Name = "checkSelectAll";
+            this.checkSelectAll.Size = new System.Drawing.Size(15, 14);
+            this.checkSelectAll.TabIndex = 10;
+            this.checkSelectAll.Tag = "";
+            this.checkSelectAll.UseVisualStyleBackColor = true;
+            this.checkSelectAll.Visible = false;
+            this.checkSelectAll.CheckedChanged += new System.EventHandler(this.CheckSelectAll_CheckedChanged);
+            // 
+            // txtExportLocation
+            // 
+            this.txtExportLocation.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtExportLocation.BackColor = System.Drawing.SystemColors.Info;
+            this.txtExportLocation.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.txtExportLocation.Location = new System.Drawing.Point(6, 17);
+            this.txtExportLocation.Name = "txtExportLocation";
+            this.txtExportLocation.ReadOnly = true;
+            this.txtExportLocation.Size = new System.Drawing.Size(582, 20);
+            this.txtExportLocation.TabIndex = 0;
+            this.txtExportLocation.TabStop = false;
+            // 
+            // lblRowsInGrid
+            // 
+            this.lblRowsInGrid.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.lblRowsInGrid.AutoSize = true;
+            this.lblRowsInGrid.Location = new System.Drawing.Point(3, 437);
+            this.lblRowsInGrid.Name = "lblRowsInGrid";
+            this.lblRowsInGrid.Size = new System.Drawing.Size(98, 13);
+            this.lblRowsInGrid.TabIndex = 7;
+            this.lblRowsInGrid.Text = "Messages in grid: 0";
+            // 
+            // btnSelectCSVFile
+            // 
+            this.btnSelectCSVFile.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnSelectCSVFile.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnSelectCSVFile.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.btnSelectCSVFile.Location = new System.Drawing.Point(594, 15);
+            this.btnSelectCSVFile.Name = "btnSelectCSVFile";
+            this.btnSelectCSVFile.Size = new System.Drawing.Size(75, 23);
+            this.btnSelectCSVFile.TabIndex = 1;
+            this.btnSelectCSVFile.Text = "Browse...";
+            this.btnSelectCSVFile.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnSelectCSVFile.UseVisualStyleBackColor = true;
+            this.btnSelectCSVFile.Click += new System.EventHandler(this.btnSelectCSVFile_Click);
+            // 
+            // lblCSVView
+            // 
+            this.lblCSVView.AutoSize = true;
+            this.lblCSVView.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblCSVView.Location = new System.Drawing.Point(3, 94);
+            this.lblCSVView.Name = "lblCSVView";
+            this.lblCSVView.Size = new System.Drawing.Size(128, 13);
+            this.lblCSVView.TabIndex = 6;
+            this.lblCSVView.Text = "Messages in Backup:";
+            // 
+            // groupBoxSelectCSVFile
+            // 
+            this.groupBoxSelectCSVFile.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBoxSelectCSVFile.Controls.Add(this.btnSelectCSVFile);
+            this.groupBoxSelectCSVFile.Controls.Add(this.txtExportLocation);
+            this.groupBoxSelectCSVFile.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.groupBoxSelectCSVFile.ForeColor = System.Drawing.Color.Black;
+            this.groupBoxSelectCSVFile.Location = new System.Drawing.Point(0, 1);
+            this.groupBoxSelectCSVFile.Name = "groupBoxSelectCSVFile";
+            this.groupBoxSelectCSVFile.Size = new System.Drawing.Size(675, 48);
+            this.groupBoxSelectCSVFile.TabIndex = 8;
+            this.groupBoxSelectCSVFile.TabStop = false;
+            this.groupBoxSelectCSVFile.Text = "Select Folder For Extraction:";
+            // 
+            // buttonExtractMessages
+            // 
+            this.buttonExtractMessages.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonExtractMessages.Image = global::Calranex.COBRAS.Backup.Editor.Properties.Resources.microphone_save_24;
+            this.buttonExtractMessages.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.buttonExtractMessages.Location = new System.Drawing.Point(467, 437);
+            this.buttonExtractMessages.Name = "buttonExtractMessages";
+            this.buttonExtractMessages.Size = new System.Drawing.Size(101, 36);
+            this.buttonExtractMessages.TabIndex = 14;
+            this.buttonExtractMessages.Text = "  Extract";
+            this.buttonExtractMessages.UseVisualStyleBackColor = true;
+            this.buttonExtractMessages.Click += new System.EventHandler(this.ButtonExtractMessages_Click);
+            // 
+            // butPrevious
+            // 
+            this.butPrevious.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.butPrevious.Image = global::Calranex.COBRAS.Backup.Editor.Properties.Resources.left_2_arrow_24;
+            this.butPrevious.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.butPrevious.Location = new System.Drawing.Point(360, 437);
+            this.butPrevious.Name = "butPrevious";
+            this.butPrevious.Size = new System.Drawing.Size(101, 36);
+            this.butPrevious.TabIndex = 11;
+            this.butPrevious.Text = "  &Previous";
+            this.butPrevious.UseVisualStyleBackColor = true;
+            this.butPrevious.Click += new System.EventHandler(this.ButPrevious_Click);
+            // 
+            // btnExit
+            // 
+            this.btnExit.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnExit.Image = global::Calranex.COBRAS.Backup.Editor.Properties.Resources.door_back_24;
+            this.btnExit.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.btnExit.Location = new System.Drawing.Point(573, 437);
+            this.btnExit.Name = "btnExit";
+            this.btnExit.Size = new System.Drawing.Size(101, 36);
+            this.btnExit.TabIndex = 13;
+            this.btnExit.Text = "&Exit";
+            this.btnExit.UseVisualStyleBackColor = true;
+            this.btnExit.Click += new System.EventHandler(this.BtnExit_Click);
+            // 
+            // buttonAddRowsToGrid
+            // 
+            this.buttonAddRowsToGrid.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonAddRowsToGrid.Image = global::Calranex.COBRAS.Backup.Editor.Properties.Resources.more_24;
+            this.buttonAddRowsToGrid.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.buttonAddRowsToGrid.Location = new System.Drawing.Point(599, 55);
+            this.buttonAddRowsToGrid.Name = "buttonAddRowsToGrid";
+            this.buttonAddRowsToGrid.Size = new System.Drawing.Size(75, 30);
+            this.buttonAddRowsToGrid.TabIndex = 83;
+            this.buttonAddRowsToGrid.Text = "&Add     ";
+            this.buttonAddRowsToGrid.UseVisualStyleBackColor = true;
+            this.buttonAddRowsToGrid.Click += new System.EventHandler(this.ButtonAddRowsToGrid_Click);
+            // 
+            // comboObjectSelectionType
+            // 
+            this.comboObjectSelectionType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboObjectSelectionType.FormattingEnabled = true;
+            this.comboObjectSelectionType.Location = new System.Drawing.Point(4, 60);
+            this.comboObjectSelectionType.Name = "comboObjectSelectionType";
+            this.comboObjectSelectionType.Size = new System.Drawing.Size(277, 21);
+            this.comboObjectSelectionType.TabIndex = 82;
+            this.comboObjectSelectionType.SelectedIndexChanged += new System.EventHandler(this.ComboObjectSelectionType_SelectedIndexChanged);
+            // 
+            // textGeneric
+            // 
+            this.textGeneric.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textGeneric.Location = new System.Drawing.Point(287, 61);
+            this.textGeneric.Name = "textGeneric";
+            this.textGeneric.Size = new System.Drawing.Size(301, 20);
+            this.textGeneric.TabIndex = 85;
+            this.textGeneric.Visible = false;
+            // 
+            // dataGridView
+            // 
+            this.dataGridView.AllowUserToAddRows = false;
+            this.dataGridView.AllowUserToDeleteRows = false;
+            this.dataGridView.AllowUserToResizeColumns = false;
+            this.dataGridView.AllowUserToResizeRows = false;
+            this.dataGridView.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.dataGridView.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.DisplayedCells;
+            this.dataGridView.BackgroundColor = System.Drawing.SystemColors.ControlDark;
+            this.dataGridView.ColumnHeadersBorderStyle = System.Windows.Forms.DataGridViewHeaderBorderStyle.None;
+            dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle1.BackColor = System.Drawing.SystemColors.Control;
+            dataGridViewCellStyle1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle1.ForeColor = System.Drawing.SystemColors.WindowText;
+            dataGridViewCellStyle1.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            dataGridViewCellStyle1.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
+            this.dataGridView.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
+            dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle2.BackColor = System.Drawing.SystemColors.Window;
+            dataGridViewCellStyle2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle2.ForeColor = System.Drawing.SystemColors.ControlText;
+            dataGridViewCellStyle2.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            dataGridViewCellStyle2.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            dataGridViewCellStyle2.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
+            this.dataGridView.DefaultCellStyle = dataGridViewCellStyle2;
+            this.dataGridView.Location = new System.Drawing.Point(4, 110);
+            this.dataGridView.MultiSelect = false;
+            this.dataGridView.Name = "dataGridView";
+            this.dataGridView.ReadOnly = true;
+            dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle3.BackColor = System.Drawing.SystemColors.Control;
+            dataGridViewCellStyle3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle3.ForeColor = System.Drawing.SystemColors.WindowText;
+            dataGridViewCellStyle3.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            dataGridViewCellStyle3.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            dataGridViewCellStyle3.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
+            this.dataGridView.RowHeadersDefaultCellStyle = dataGridViewCellStyle3;
+            this.dataGridView.RowHeadersVisible = false;
+            this.dataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.dataGridView.ShowEditingIcon = false;
+            this.dataGridView.Size = new System.Drawing.Size(672, 321);
+            this.dataGridView.StandardTab = true;
+            this.dataGridView.TabIndex = 86;
+            this.dataGridView.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.CsVdataGridView_CellClick);
+            this.dataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView_CellDoubleClick);
+            // 
+            // folderBrowserDialog
+            // 
+            this.folderBrowserDialog.Description = "Select Message Extracton Folder";
+            // 
+            // Page_2ExportMessages
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(686, 485);
+            this.Controls.Add(this.buttonAddRowsToGrid);
+            this.Controls.Add(this.comboObjectSelectionType);
+            this.Controls.Add(this.textGeneric);
+            this.Controls.Add(this.buttonExtractMessages);
+            this.Controls.Add(this.checkSelectAll);
+            this.Controls.Add(this.lblRowsInGrid);
+            this.Controls.Add(this.butPrevious);
+            this.Controls.Add(this.btnExit);
+            this.Controls.Add(this.lblCSVView);
+            this.Controls.Add(this.groupBoxSelectCSVFile);
+            this.Controls.Add(this.dataGridView);
+            this.Icon = ((System.Drawing.Icon)(_resources.GetObject("$this.Icon")));
+            this.MinimumSize = new System.Drawing.Size(578, 410);
+            this.Name = "Page_2ExportMessages";
+            this.Text = "Export Messages";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Page_2ExportMessages_FormClosing);
+            this.Load += new System.EventHandler(this.Page_2ExportMessages_Load);
+            this.groupBoxSelectCSVFile.ResumeLayout(false);
+            this.groupBoxSelectCSVFile.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        private void Page_2ExportMessages_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Closing is cancelled unless FinalExit(true) returns true. A cancelled close raises
+            // no FormClosed, so Default keeps returning this same instance.
+            if (!GlobalItems.FinalExit(true))
+            {
+                e.Cancel = true;
             }
         }
 
-        private static void DefaultInstance_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
-        {
-            _defaultInstance = null;
-        }
-
-        #endregion
-
-        System.Data.DataTable _dataTableCsv = new System.Data.DataTable();
-        string _securePassword = "";
-
-        /// <summary>
-        /// Constructor
-        /// </summary>
-        public Page_2ExportMessages()
-        {
-            InitializeComponent();
-        }
-
-        public bool IsAtLeastOneItemSelectedForExtraction()
-        {
-            return dataGridView.Rows.Cast<DataGridViewRow>().Any(oRow => oRow.Cells["selected"].Value.Equals(true));
-        }
-
-        public bool IsAtLeastOneItemSelectedForExtractionSecure()
-        {
-            return dataGridView.Rows.Cast<DataGridViewRow>().Any(oRow => (oRow.Cells["selected"].Value.Equals(true)) & (oRow.Cells["IsSecure"].Value.Equals(true)));
-        }
-
-        /// <summary>
-        /// Reload all data
-        /// </summary>
-        private void ReloadData()
-        {
-            // empty row total
-            lblRowsInGrid.Text = "Messages in grid: 0";
-
-            // reset select all check to unchecked
-            checkSelectAll.Checked = false;
-
-            // setup combobox selection choices
-            comboObjectSelectionType.Items.Clear();
-            comboObjectSelectionType.Items.Add("All messages");
-            comboObjectSelectionType.Items.Add("Messages for users with this string in their alias");
-            comboObjectSelectionType.Items.Add("Messages with this string in their subject");
-            comboObjectSelectionType.Items.Add("Messages with this string in their ani");
-            comboObjectSelectionType.SelectedIndex = 0;
-
-            // control visibility
-            buttonAddRowsToGrid.Visible = true;
-            comboObjectSelectionType.Visible = true;
-        }
-
-        /// <summary>
-        /// (routine)
-        /// Update input options based on current user action
-        /// </summary>
-        private void UpdateInputOptions()
-        {
-            textGeneric.Text = "";
-            switch (comboObjectSelectionType.Text.ToLower())
-            {
-                case "all messages":
-                    textGeneric.Visible = false;
-                    break;
-                case "messages for users with this string in their alias":
-                case "messages with this string in their subject":
-                case "messages with this string in their ani":
-                    textGeneric.Visible = true;
-                    textGeneric.ReadOnly = false;
-                    textGeneric.Enabled = true;
-                    break;
-                default:
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// (routine)
-        /// Update grid column headings and total searched and selected
-        /// </summary>
-        private void UpdateGridDisplay()
-        {
-            if (dataGridView.Columns.Count < 4)
-                return;
-
-            // update column headings and position
-            dataGridView.Columns["selected"].HeaderText = " ";
-            dataGridView.Columns["ToAlias"].HeaderText = "To Alias";
-            dataGridView.Columns["ToAlias"].DisplayIndex = 1;
-            dataGridView.Columns["CallerANI"].HeaderText = "Caller ANI";
-            dataGridView.Columns["FromAddress"].HeaderText = "From";
-            dataGridView.Columns["ArrivalTime"].HeaderText = "Arrival Time";
-            dataGridView.Columns["IsSecure"].HeaderText = "Secure";
-            dataGridView.Columns["SensitivityPrivate"].HeaderText = "Private";
-            dataGridView.Columns["PriorityUrgent"].HeaderText = "Urgent";
-
-            // hide the index key
-            dataGridView.Columns["index"].Visible = false;
-
-            // check if we have no rows
-            if (dataGridView.Rows.Count < 1)
-            {
-                // empty row total
-                lblRowsInGrid.Text = "Messages in grid: 0";
-                checkSelectAll.Visible = false;
-                return;
-            }
-
-            // freeze the selected checkbox colum
-            dataGridView.Columns["selected"].Frozen = true;
-
-            // make column headers uniform and non-resizable
-            dataGridView.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
-            dataGridView.ColumnHeadersDefaultCellStyle.Font = new System.Drawing.Font(this.dataGridView.Font, System.Drawing.FontStyle.Bold);
-
-            dataGridView.Sort(dataGridView.Columns["ToAlias"], System.ComponentModel.ListSortDirection.Ascending);
-
-            // update select all position and make visible
-            checkSelectAll.Top = this.dataGridView.Top + 5;
-            checkSelectAll.Left = this.dataGridView.Left + 5;
-            checkSelectAll.Visible = true;
-            checkSelectAll.BringToFront();
-
-            // update row total
-            lblRowsInGrid.Text = "Messages in grid: " + dataGridView.Rows.Count.ToString();
-        }
-
-        /// <summary>
-        /// (routine)
-        /// Sets the selected checkbox on all rows in the grid
-        /// </summary>
-        /// <param name="pCheck"></param>
-        private void SetCheckBoxForAllRows(bool pCheck)
-        {
-            this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-            dataGridView.DataSource = null;
-            foreach (System.Data.DataRow oRow in _dataTableCsv.Rows)
-            {
-                oRow["selected"] = pCheck;
-            }
-            dataGridView.DataSource = _dataTableCsv;
-            this.UpdateGridDisplay();
-            this.Cursor = System.Windows.Forms.Cursors.Default;
-        }
-
-        /// <summary>
-        /// (routine)
-        /// Adds the message rows to the grid
-        /// </summary>
-        /// <param name="pToAliasFilter"></param>
-        /// <param name="pSubjectFilter"></param>
-        /// <param name="pAniFilter"></param>
-        private void AddMessagesToGrid(string pToAliasFilter = "", string pSubjectFilter = "", string pAniFilter = "")
-        {
-
-
-            // create sql statement based on an optional parameters
-            string oSqlSelect = "SELECT index, toAlias, Subject, fromAddress, CallerANI, ArrivalTime, [Read], IsSecure, SensitivityPrivate, PriorityUrgent " +
-                "FROM Messages";
-            if ((pToAliasFilter.Length > 0) | (pSubjectFilter.Length > 0) | (pAniFilter.Length > 0))
-            {
-                oSqlSelect += " WHERE ";
-            }
-            if (pToAliasFilter.Length > 0)
-            {
-                oSqlSelect += string.Format(" ToAlias LIKE '%{0}%'", pToAliasFilter.Replace("'", "''"));
-            }
-            if (pSubjectFilter.Length > 0)
-            {
-                oSqlSelect += string.Format(" Subject LIKE '%{0}%'", pSubjectFilter.Replace("'", "''"));
-            }
-            if (pAniFilter.Length > 0)
-            {
-                oSqlSelect += string.Format(" CallerANI LIKE '%{0}%'", pAniFilter.Replace("'", "''"));
-            }
-
-            // populate data table
-            DirectoryBackupDatabaseFunctions.FillDataTableBlocking(oSqlSelect, out _dataTableCsv);
-
-            // add selected column
-            System.Data.DataColumn moduleLEDColumn = new System.Data.DataColumn()
-            {
-                DataType = System.Type.GetType("System.Boolean"),
-                ColumnName = "selected"
-            };
-            moduleLEDColumn.DefaultValue = true;
-            _dataTableCsv.Columns.Add(moduleLEDColumn);
-            moduleLEDColumn.SetOrdinal(0); // Sets 'selected' column to the front.
-
-
-            // bind results to the grid
-            if (_dataTableCsv.Rows.Count == 0)
-            {
-                dataGridView.DataSource = null;
-                lblRowsInGrid.Text = "Messages in grid: 0";
-
-                checkSelectAll.Visible = false;
-            }
-            else
-            {
-                _dataTableCsv.DefaultView.Sort = "[ToAlias] asc";
-                dataGridView.DataSource = _dataTableCsv.DefaultView.Table;
-
-                lblRowsInGrid.Text = "Messages in grid: " + dataGridView.Rows.Count.ToString();
-
-            }
-
-            // select all checkboxes
-            checkSelectAll.Checked = true;
-
-            // format the result grid
-            UpdateGridDisplay();
-
-
-        }
-
-        /// <summary>
-        /// Extract a single message using the primary key
-        /// </summary>
-        private void ExtractSingleMessage(int pMessageIndex)
-        {
-
-            System.Data.OleDb.OleDbDataReader oDataReader = null;
-            try
-            {
-                string extractionFileName;
-                if (DirectoryBackupDatabaseFunctions.IsConnectionMessageBackup)
-                    extractionFileName = "zip";
-                else
-                    extractionFileName = "wav";
-
-              
-                DirectoryBackupDatabaseFunctions.OpenDataReader("SELECT * FROM Messages WHERE Index=" + pMessageIndex, out oDataReader);
-                if (oDataReader == null || !oDataReader.HasRows)
-                {
-                    Calranex.Utility.Logger.Log("(error) invalid message index passed to ExtractSingleMessage:" + pMessageIndex);
-                    return;
-                }
-
-                oDataReader.Read();
-
-                // test if a valid password if message is secure
-                bool oIsSecure;
-                bool.TryParse(oDataReader.GetValue(oDataReader.GetOrdinal("IsSecure")).ToString(), out oIsSecure);
-                if ((oIsSecure) && (String.IsNullOrEmpty(_securePassword)))
-                {
-                    Calranex.Utility.Logger.Log("(error) secure message passed to ExtractSingleMessage with no secure password established - skipping index=" + pMessageIndex); return;
-                }
-
-
-                string oToAlias = oDataReader.GetValue(oDataReader.GetOrdinal("ToAlias")).ToString();
-                string oMessagesDirectory = string.Format("{0}\\{1}", txtExportLocation.Text, oToAlias);
-
-                // check if user sub folder exists, create it if it does not exist
-                if (!System.IO.Directory.Exists(oMessagesDirectory))
-                {
-                    try
-                    {
-                        System.IO.Directory.CreateDirectory(oMessagesDirectory);
-                    }
-                    catch (Exception ex)
-                    {
-                        Calranex.Utility.Logger.Log("(error) creating sub folder in ExtractSingleMessage:" + ex, alsoSendToConsole: true);
-                        return;
-                    }
-                }
-
-                string oMessageFile = string.Format("{0}\\{1}\\{2}.{3}", txtExportLocation.Text, oToAlias, Guid.NewGuid(), extractionFileName);
-
-                // extract message
-                if (!DirectoryBackupDatabaseFunctions.UnPackBlobFromMdb(oDataReader, "MessageAttachment", oMessageFile))
-                {
-                    Calranex.Utility.Logger.Log("(error) extracting message - skipping message");
-                    return;
-                }
-
-
-                if (DirectoryBackupDatabaseFunctions.IsConnectionMessageBackup)
-                {
-                    // unzip attached zip file and delete the zip
-                    if (!DirectoryBackupDatabaseFunctions.UnzipFile(oMessageFile, oMessagesDirectory, oIsSecure, true))
-                    {
-                        Calranex.Utility.Logger.Log("ZIP file failed to extract properly - skipping message");
-                        return;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                if (System.Diagnostics.Debugger.IsAttached) { System.Diagnostics.Debugger.Break(); }
-                Calranex.Utility.Logger.Log("(error) in ExtractSingleMessage on Page_2ExportMessages:" + ex);
-            }
-            finally
-            {
-                if (oDataReader != null) { oDataReader.Dispose(); }
-            }
-        }
-
-
-        //
-        // MAIN RANDOM EVENTS AREA
-        //
-
-        /// <summary>
-        /// Add Rows to Grid
-        /// </summary>
-        private void ButtonAddRowsToGrid_Click(object sender, EventArgs e)
-        {
-            switch (comboObjectSelectionType.Text.ToLower())
-            {
-                case "all messages":
-                    AddMessagesToGrid();
-                    break;
-                case "messages for users with this string in their alias":
-                    AddMessagesToGrid(textGeneric.Text);
-                    break;
-                case "messages with this string in their subject":
-                    AddMessagesToGrid("", textGeneric.Text);
-                    break;
-                case "messages with this string in their ani":
-                    AddMessagesToGrid("", "", textGeneric.Text);
-                    break;
-            }
-
-        }
-
-        /// <summary>
-        /// Form load
-        /// </summary>
-        private void Page_2ExportMessages_Load(object sender, EventArgs e)
-        {
-            UpdateInputOptions();
-            ReloadData();
-
-            txtExportLocation.Text = System.IO.Directory.GetParent(System.Windows.Forms.Application.ExecutablePath).ToString() + "\\Messages";
-        }
-
-        /// <summary>
-        /// select or unselect all check boxes in the grid
-        /// </summary>
-        private void CheckSelectAll_CheckedChanged(object sender, EventArgs e)
-        {
-            SetCheckBoxForAllRows(checkSelectAll.Checked);
-        }
-
-        /// <summary>
-        /// User Action Selections Changed
-        /// </summary>
-        private void ComboObjectSelectionType_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            UpdateInputOptions();
-        }
-
-        /// <summary>
-        /// DatagridView Cell Click
-        /// </summary>
-        private void CsVdataGridView_CellClick(object sender, DataGridViewCellEventArgs e)
-        {
-            // logic here is 0 the selected columns is always the 0 index in this form and -1 is column heading
-            if ((e.ColumnIndex != 0) | (e.RowIndex == -1))
-                return;
-
-            dataGridView.Rows[e.RowIndex].Cells["selected"].Value = !(dataGridView.Rows[e.RowIndex].Cells["selected"].Value.Equals(true));
-        }
-
-        /// <summary>
-        /// DatagridView Double Click
-        /// </summary>
-        private void DataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
-        {
-            if ((e == null) || (e.RowIndex == -1))
-                return;
-
-            dataGridView.Rows[e.RowIndex].Cells["selected"].Value = !(dataGridView.Rows[e.RowIndex].Cells["selected"].Value.Equals(true));
-        }
-
-        /// <summary>
-        /// Exit
-        /// </summary>
-        private void BtnExit_Click(object sender, EventArgs e)
-        {
-            this.Close();
-        }
-
-        /// <summary>
-        /// Previous
-        /// </summary>
-        private void ButPrevious_Click(object sender, EventArgs e)
-        {
-            checkSelectAll.Visible = false;
-            comboObjectSelectionType.SelectedIndex = 0;
-            dataGridView.DataSource = null;
-            lblRowsInGrid.Text = "Messages in grid: 0";
-
-            this.Hide();
-            Page_1SelectUserAction.Default.Show();
-            Page_1SelectUserAction.Default.Left = this.Left;
-            Page_1SelectUserAction.Default.Top = this.Top;
-            Page_1SelectUserAction.Default.Width = this.Width;
-            Page_1SelectUserAction.Default.Height = this.Height;
-        }
-
-        /// <summary>
-        /// Extract the selected messages to the export folder
-        /// </summary>
-        private void ButtonExtractMessages_Click(object sender, EventArgs e)
-        {
-            // check that at least one a row is selected
-            if (!this.IsAtLeastOneItemSelectedForExtraction())
-            {
-                System.Windows.Forms.MessageBox.Show("You need to select at least one message for extraction");
-                return;
-            }
-
-            // check that export location is populated
-            if (String.IsNullOrEmpty(txtExportLocation.Text))
-            {
-                System.Windows.Forms.MessageBox.Show("You need to select a location for messages to be extracted to.");
-                return;
-            }
-
-            // check if folder exists
-            if (!System.IO.Directory.Exists(txtExportLocation.Text))
-            {
-                try
-                {
-                    System.IO.Directory.CreateDirectory(txtExportLocation.Text);
-                }
-                catch (Exception ex)
-                {
-                    Calranex.Utility.Logger.Log("Failed creating directory for extraction location in buttonExtractMessages_Click:" + ex, alsoSendToConsole: true);
-                    return;
-                }
-            }
-
-            if (IsAtLeastOneItemSelectedForExtractionSecure())
-            {
-                // check for valid password
-                if (String.IsNullOrEmpty(_securePassword))
-                {
-                    using (FormGatherSecureMessagePassword oForm = new FormGatherSecureMessagePassword())
-                    {
-                        if (oForm.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
-                        {
-                            _securePassword = oForm.SecureMessagePassword;
-                        }
-                        else
-                        {
-                            MessageBox.Show("You must provide a secure message password to extract secure messages.  Either provide a valid password or unselect secure messages for extraction.");
-                            return;
-                        }
-                    }
-                }
-
-                if (!DirectoryBackupDatabaseFunctions.IsSecureMessagePasswordValid(_securePassword))
-                {
-                    MessageBox.Show("Password entered does not match the password used to backup secure messages.");
-                    this._securePassword = "";
-                    return;
-                }
-            }
-
-            foreach (DataGridViewRow oRow in dataGridView.Rows)
-            {
-                if (oRow.Cells["selected"].Value.Equals(true))
-                {
-                    this.ExtractSingleMessage((int)oRow.Cells["index"].Value);
-                }
-            }
-
-            // ask to view output folder
-            if (MessageBox.Show("Message extraction complete.  View output folder now?", "Export Complete", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
-            {
-                System.Diagnostics.Process.Start("explorer.exe", txtExportLocation.Text);
-            }
-        }
-
-        /// <summary>
-        /// Select export folder button pressed
-        /// </summary>
-        private void btnSelectCSVFile_Click(object sender, EventArgs e)
-        {
-            this.folderBrowserDialog.SelectedPath = this.txtExportLocation.Text;
-            if (this.folderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
-                return;
-
-            txtExportLocation.Text = this.folderBrowserDialog.SelectedPath;
-        }
+        public System.Windows.Forms.CheckBox checkSelectAll;
+        public System.Windows.Forms.TextBox txtExportLocation;
+        public System.Windows.Forms.Label lblRowsInGrid;
+        private System.Windows.Forms.Button butPrevious;
+        private System.Windows.Forms.Button btnExit;
+        private System.Windows.Forms.Button btnSelectCSVFile;
+        private System.Windows.Forms.Label lblCSVView;
+        private System.Windows.Forms.GroupBox groupBoxSelectCSVFile;
+        private Button buttonExtractMessages;
+        internal Button buttonAddRowsToGrid;
+        internal ComboBox comboObjectSelectionType;
+        internal TextBox textGeneric;
+        public CustomDataGridView dataGridView;
+        private FolderBrowserDialog folderBrowserDialog;
     }
 }
