@@ -236,7 +236,7 @@ namespace Calranex.COBRAS.Backup.Editor
             this.dataGridView.Size = new System.Drawing.Size(672, 321);
             this.dataGridView.StandardTab = true;
             this.dataGridView.TabIndex = 86;
-            this.dataGridView.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.CsVdataGridView_CellClick);
+            this.dataGridView.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView_CellClick);
             this.dataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DataGridView_CellDoubleClick);
             // 
             // folderBrowserDialog

@@ -30,7 +30,7 @@ namespace Calranex.COBRAS.Backup.Editor
 
         #endregion
 
-        System.Data.DataTable _dataTableCsv = new System.Data.DataTable();
+        System.Data.DataTable _dataTableMessages = new System.Data.DataTable();
         string _securePassword = "";
 
         /// <summary>
@@ -159,11 +159,11 @@ namespace Calranex.COBRAS.Backup.Editor
         {
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             dataGridView.DataSource = null;
-            foreach (System.Data.DataRow oRow in _dataTableCsv.Rows)
+            foreach (System.Data.DataRow oRow in _dataTableMessages.Rows)
             {
                 oRow["selected"] = pCheck;
             }
-            dataGridView.DataSource = _dataTableCsv;
+            dataGridView.DataSource = _dataTableMessages;
             this.UpdateGridDisplay();
             this.Cursor = System.Windows.Forms.Cursors.Default;
         }
@@ -200,21 +200,21 @@ namespace Calranex.COBRAS.Backup.Editor
             }
 
             // populate data table
-            DirectoryBackupDatabaseFunctions.FillDataTableBlocking(oSqlSelect, out _dataTableCsv);
+            DirectoryBackupDatabaseFunctions.FillDataTableBlocking(oSqlSelect, out _dataTableMessages);
 
             // add selected column
-            System.Data.DataColumn moduleLEDColumn = new System.Data.DataColumn()
+            System.Data.DataColumn selectedColumn = new System.Data.DataColumn()
             {
-                DataType = System.Type.GetType("System.Boolean"),
+                DataType = typeof(bool),
                 ColumnName = "selected"
             };
-            moduleLEDColumn.DefaultValue = true;
-            _dataTableCsv.Columns.Add(moduleLEDColumn);
-            moduleLEDColumn.SetOrdinal(0); // Sets 'selected' column to the front.
+            selectedColumn.DefaultValue = true;
+            _dataTableMessages.Columns.Add(selectedColumn);
+            selectedColumn.SetOrdinal(0); // Sets 'selected' column to the front.
 
 
             // bind results to the grid
-            if (_dataTableCsv.Rows.Count == 0)
+            if (_dataTableMessages.Rows.Count == 0)
             {
                 dataGridView.DataSource = null;
                 lblRowsInGrid.Text = "Messages in grid: 0";
@@ -223,8 +223,8 @@ namespace Calranex.COBRAS.Backup.Editor
             }
             else
             {
-                _dataTableCsv.DefaultView.Sort = "[ToAlias] asc";
-                dataGridView.DataSource = _dataTableCsv.DefaultView.Table;
+                _dataTableMessages.DefaultView.Sort = "[ToAlias] asc";
+                dataGridView.DataSource = _dataTableMessages.DefaultView.Table;
 
                 lblRowsInGrid.Text = "Messages in grid: " + dataGridView.Rows.Count.ToString();
 
@@ -248,11 +248,11 @@ namespace Calranex.COBRAS.Backup.Editor
             System.Data.OleDb.OleDbDataReader oDataReader = null;
             try
             {
-                string extractionFileName;
+                string extractionFileExtension;
                 if (DirectoryBackupDatabaseFunctions.IsConnectionMessageBackup)
-                    extractionFileName = "zip";
+                    extractionFileExtension = "zip";
                 else
-                    extractionFileName = "wav";
+                    extractionFileExtension = "wav";
 
               
                 DirectoryBackupDatabaseFunctions.OpenDataReader("SELECT * FROM Messages WHERE Index=" + pMessageIndex, out oDataReader);
@@ -290,7 +290,7 @@ namespace Calranex.COBRAS.Backup.Editor
                     }
                 }
 
-                string oMessageFile = string.Format("{0}\\{1}\\{2}.{3}", txtExportLocation.Text, oToAlias, Guid.NewGuid(), extractionFileName);
+                string oMessageFile = string.Format("{0}\\{1}\\{2}.{3}", txtExportLocation.Text, oToAlias, Guid.NewGuid(), extractionFileExtension);
 
                 // extract message
                 if (!DirectoryBackupDatabaseFunctions.UnPackBlobFromMdb(oDataReader, "MessageAttachment", oMessageFile))
@@ -379,7 +379,7 @@ namespace Calranex.COBRAS.Backup.Editor
         /// <summary>
         /// DatagridView Cell Click
         /// </summary>
-        private void CsVdataGridView_CellClick(object sender, DataGridViewCellEventArgs e)
+        private void DataGridView_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // logic here is 0 the selected columns is always the 0 index in this form and -1 is column heading
             if ((e.ColumnIndex != 0) | (e.RowIndex == -1))
