@@ -143,7 +143,7 @@ namespace Calranex.COBRAS.Backup.Editor
             this.groupBoxViewData.Controls.Add(this.textExtLow);
             this.groupBoxViewData.Controls.Add(this.labelExtRangeTo);
             this.groupBoxViewData.Controls.Add(this.labelExtParttenInfo);
-            this.groupBoxViewData.Controls.Add((System.Windows.Forms.Control)this.textGeneric);
+            this.groupBoxViewData.Controls.Add(this.textGeneric);
             this.groupBoxViewData.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.groupBoxViewData.ForeColor = System.Drawing.Color.Black;
             this.groupBoxViewData.Location = new System.Drawing.Point(12, 12);
@@ -241,12 +241,12 @@ namespace Calranex.COBRAS.Backup.Editor
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(697, 423);
-            this.Controls.Add((System.Windows.Forms.Control)this.lblRowsInGrid);
-            this.Controls.Add((System.Windows.Forms.Control)this.groupBoxViewData);
-            this.Controls.Add((System.Windows.Forms.Control)this.lblMDBView);
-            this.Controls.Add((System.Windows.Forms.Control)this.buttonPrevious);
-            this.Controls.Add((System.Windows.Forms.Control)this.buttonCancel);
-            this.Controls.Add((System.Windows.Forms.Control)this.ViewMDBdataGrid);
+            this.Controls.Add(this.lblRowsInGrid);
+            this.Controls.Add(this.groupBoxViewData);
+            this.Controls.Add(this.lblMDBView);
+            this.Controls.Add(this.buttonPrevious);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.ViewMDBdataGrid);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
             this.MinimumSize = new System.Drawing.Size(713, 461);

@@ -100,11 +100,9 @@ namespace Calranex.COBRAS.Backup.Editor
             ulong iExtensionLow;
             ulong iExtensionHigh;
             string sortColumn;
-            string selectSql = string.Empty;
-
-            selectSql = "SELECT Subscribers.Alias, Subscribers.displayname, Subscribers.DTMFAccessId,Subscribers.SMTPAddress,Subscribers.objectid FROM Subscribers INNER JOIN COS ON Subscribers.COSObjectID=COS.ObjectID";
+            string selectSql = "SELECT Subscribers.Alias, Subscribers.displayname, Subscribers.DTMFAccessId,Subscribers.SMTPAddress,Subscribers.objectid FROM Subscribers INNER JOIN COS ON Subscribers.COSObjectID=COS.ObjectID";
             ViewMDBdataGrid.DataSource = null;
-            lblRowsInGrid.Text = String.Format("Users in grid: 0");
+            lblRowsInGrid.Text = "Users in grid: 0";
             // The old rows are cleared before the table is rebuilt so the grid shows nothing while
             // the new search runs.
             if ((dtMDBUser != null) && (dtMDBUser.Rows.Count > 0))
@@ -146,8 +144,7 @@ namespace Calranex.COBRAS.Backup.Editor
                     {
                         var extensionSplit = textExtLow.Text.Trim().Split(';');
                         var count = extensionSplit.Length;
-                        string extensionOfAnd = string.Empty;
-                        extensionOfAnd = "(";
+                        string whereCondition = "(";
                         foreach (string ext in extensionSplit)
                         {
                             // count equals the array length only on the first pass, so only the
@@ -158,16 +155,16 @@ namespace Calranex.COBRAS.Backup.Editor
                             {
                                 // Single quotes are doubled so that a quote typed by the user
                                 // stays inside the SQL string literal and does not end it.
-                                extensionOfAnd += "Subscribers.DTMFAccessID LIKE '" + ext.Trim().Replace("'", "''") + "'";
+                                whereCondition += "Subscribers.DTMFAccessID LIKE '" + ext.Trim().Replace("'", "''") + "'";
                             }
                             else
                             {
-                                extensionOfAnd += " OR Subscribers.DTMFAccessID LIKE '" + ext.Trim().Replace("'", "''") + "'";
+                                whereCondition += " OR Subscribers.DTMFAccessID LIKE '" + ext.Trim().Replace("'", "''") + "'";
                             }
                             count--;
                         }
-                        extensionOfAnd = extensionOfAnd + ")";
-                        selectSql = selectSql + " WHERE " + extensionOfAnd.Trim() + ";";
+                        whereCondition = whereCondition + ")";
+                        selectSql = selectSql + " WHERE " + whereCondition.Trim() + ";";
                     }
                     break;
 
@@ -259,7 +256,7 @@ namespace Calranex.COBRAS.Backup.Editor
                     if (dtMDBUser.Rows.Count == 0)
                     {
                         ViewMDBdataGrid.DataSource = null;
-                        lblRowsInGrid.Text = String.Format("Users in grid: 0");
+                        lblRowsInGrid.Text = "Users in grid: 0";
                         MessageBox.Show("No subscriber found under specified extension range. Retry with another extension range.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else
@@ -309,7 +306,7 @@ namespace Calranex.COBRAS.Backup.Editor
             }
             if (dtMDBUser.Rows.Count == 0)
             {
-                lblRowsInGrid.Text = String.Format("Users in grid: 0");
+                lblRowsInGrid.Text = "Users in grid: 0";
                 MessageBox.Show("No subscribers found. Please retry with another value.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             else
@@ -412,7 +409,7 @@ namespace Calranex.COBRAS.Backup.Editor
             if (dtUser.Rows.Count == 1)
             {
                 DataRow dr = dtUser.Rows[0];
-                AddUserToGrid(dr["Alias"].ToString(), dr["DTMFAccessID"].ToString(), dr["DisplayName"].ToString(), dr["SMTPAddress"].ToString(), pSubscriberObjectId.ToString());
+                AddUserToGrid(dr["Alias"].ToString(), dr["DTMFAccessID"].ToString(), dr["DisplayName"].ToString(), dr["SMTPAddress"].ToString(), pSubscriberObjectId);
                 retVal = true;
             }
             dtUser.Dispose();
