@@ -291,7 +291,7 @@ namespace Calranex.COBRAS.Backup.Editor
                 oCSVOpenFileDialog.InitialDirectory = System.Configuration.ConfigurationManager.AppSettings["LastSelectedCSVFolderLocation"].ToString();
             }
             if (oCSVOpenFileDialog.ShowDialog() == DialogResult.OK) {
-                strCSVFilename = oCSVOpenFileDialog.FileName.ToString().Trim();
+                strCSVFilename = oCSVOpenFileDialog.FileName.Trim();
 				txtCSVFileLocation.Text = strCSVFilename.Trim();
 
 				Cursor = Cursors.WaitCursor;
@@ -322,8 +322,8 @@ namespace Calranex.COBRAS.Backup.Editor
 						if (!string.IsNullOrEmpty(strNewExtension)) {
 							//remove + sign (if needed) from new extension
 							if (strNewExtension.StartsWith("+")) {
-								int strNewExtensionLength = strNewExtension.Length;
-								strNewExtension = strNewExtension.Substring(1, strNewExtensionLength - 1);
+								int newExtensionLength = strNewExtension.Length;
+								strNewExtension = strNewExtension.Substring(1, newExtensionLength - 1);
 							}
 							DataRow[] drFoundRows = dtCSVContents.Select("New_Extension LIKE '" + strNewExtension.QuerySafe() + "' OR New_Extension LIKE '+" + strNewExtension.QuerySafe() + "'");
 							strNewExtension = drCSVRow["New_Extension"].ToString();
@@ -395,12 +395,10 @@ namespace Calranex.COBRAS.Backup.Editor
                                 {
 
                                     //found 1 user which can be updated
-                                    DataRow drFoundRow = null;
                                     //At this point we know it's a single match on the subscribers
-                                    drFoundRow = drFoundRows[0];
+                                    DataRow drFoundRow = drFoundRows[0];
 
-                                    DataRow drNewRow = null;
-                                    drNewRow = _dtUpdatedUsers.NewRow();
+                                    DataRow drNewRow = _dtUpdatedUsers.NewRow();
                                     //add the important data from the csv - new alias/extension; the old alias is the
                                     //subscriber's own, as a row may be matched by its old extension alone
                                     drNewRow["Old_Alias"] = drFoundRow["Alias"].ToString();
@@ -511,9 +509,6 @@ namespace Calranex.COBRAS.Backup.Editor
 			}
 
 			//update & display list of users to update (alias and/or extension) if any
-			oSelectedUserToUpdate = new List<UserObjectDetails>();
-			oSelectedUserToUpdate.Clear();
-
 			oSelectedUserToUpdate = GetSelectedUsers();
 			Calranex.Utility.Logger.Log("**** Subscribers that are selected to remap alias and/or extension. ****", true, true, false, false, false, false, false);
 			foreach (UserObjectDetails oUser in oSelectedUserToUpdate) {
@@ -595,8 +590,7 @@ namespace Calranex.COBRAS.Backup.Editor
 			Cursor = Cursors.WaitCursor;
 			CSVdataGridView.DataSource = null;
 
-			foreach (object xObj in _dtUpdatedUsers.Rows) {
-				DataRow oRow = (DataRow)xObj;
+			foreach (DataRow oRow in _dtUpdatedUsers.Rows) {
 				oRow["selected"] = pCheck;
 			}
 
@@ -633,7 +627,6 @@ namespace Calranex.COBRAS.Backup.Editor
 		private void InitalizeUpdatedUsersDataTable()
 		{
 			_dtUpdatedUsers = new DataTable();
-			_dtUpdatedUsers.Clear();
 			_dtUpdatedUsers.CaseSensitive = false;
 			_dtUpdatedUsers.Columns.Add("Old_Alias", typeof(string));
 			_dtUpdatedUsers.Columns.Add("New_Alias", typeof(string));

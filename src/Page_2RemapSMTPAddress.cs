@@ -65,7 +65,7 @@ namespace Calranex.COBRAS.Backup.Editor
 
         private void btnSelectCSVFile_Click_1(object sender, EventArgs e)
         {
-            string getSelectedFile = string.Empty;
+            string selectedFile = string.Empty;
             DataTable dtCSVTable = null;
             var ofd = new OpenFileDialog { Title = "Select CSV file", Filter = "CSV Files |*.csv" };
             lblRowsInGrid.Text = "Users in grid: 0";
@@ -78,29 +78,29 @@ namespace Calranex.COBRAS.Backup.Editor
 
             if (ofd.ShowDialog() == DialogResult.OK)
             {
-                getSelectedFile = ofd.FileName.ToString().Trim();
-                txtCSVFileLocation.Text = getSelectedFile.Trim();
+                selectedFile = ofd.FileName.Trim();
+                txtCSVFileLocation.Text = selectedFile.Trim();
                 this.Cursor = Cursors.WaitCursor;
                 // The rows of an earlier file go first, so a file refused below leaves none for Next.
                 checkSelectAll.Visible = false;
                 CSVdataGridView.DataSource = null;
 
-                if (ExtendedCSVFileFunctions.ConnectAndGetDataFromCsv(getSelectedFile, out dtCSVTable))
+                if (ExtendedCSVFileFunctions.ConnectAndGetDataFromCsv(selectedFile, out dtCSVTable))
                 {
-                    Logger.Log("Selected CSV file: " + getSelectedFile, true);
+                    Logger.Log("Selected CSV file: " + selectedFile, true);
                     foreach (DataRow drNewSMTPAddress in dtCSVTable.Rows)
                     {
-                        string getNewSMTPAddress = drNewSMTPAddress["New_SMTPAddress"].ToString();
-                        if (!string.IsNullOrEmpty(getNewSMTPAddress))
+                        string newSMTPAddress = drNewSMTPAddress["New_SMTPAddress"].ToString();
+                        if (!string.IsNullOrEmpty(newSMTPAddress))
                         {
                             // Quotes are doubled so the address can sit inside the filter string.
                             // Each duplicated address is found from both of its rows, and the
                             // first hit rejects the whole file. Only non-empty new addresses are
                             // checked.
-                            if (dtCSVTable.Select("New_SMTPAddress='" + getNewSMTPAddress.Replace("'", "''") + "'").Length > 1)
+                            if (dtCSVTable.Select("New_SMTPAddress='" + newSMTPAddress.Replace("'", "''") + "'").Length > 1)
                             {
                                 Logger.Log(
-                                    "(error) CSV file contain's same new smtp address:" + getNewSMTPAddress +
+                                    "(error) CSV file contain's same new smtp address:" + newSMTPAddress +
                                     " associated with more then one subscribers - invalid CSV file.",
                                     true,
                                     true,
@@ -138,37 +138,34 @@ namespace Calranex.COBRAS.Backup.Editor
                         // DataRow lookup by column name falls back to a case-insensitive match, so
                         // "OLD_ALIAS", "Old_Alias" and "New_SMTPAddress" resolve to the same CSV
                         // columns.
-                        string getOldAlias = dtCSVTable.Rows[ctr]["OLD_ALIAS"].ToString().Trim();
-                        string getOldSMtpAddress = dtCSVTable.Rows[ctr]["OLD_SMTPAddress"].ToString().Trim();
-                        string getNewSMTPAddress = dtCSVTable.Rows[ctr]["NEW_SMTPAddress"].ToString().Trim();
+                        string oldAlias = dtCSVTable.Rows[ctr]["OLD_ALIAS"].ToString().Trim();
+                        string oldSMTPAddress = dtCSVTable.Rows[ctr]["OLD_SMTPAddress"].ToString().Trim();
+                        string newSMTPAddress = dtCSVTable.Rows[ctr]["NEW_SMTPAddress"].ToString().Trim();
 
-                        if (!string.IsNullOrEmpty(getOldAlias) || !string.IsNullOrEmpty(getOldSMtpAddress))
+                        if (!string.IsNullOrEmpty(oldAlias) || !string.IsNullOrEmpty(oldSMTPAddress))
                         {
-                            if (!string.IsNullOrEmpty(getNewSMTPAddress))
+                            if (!string.IsNullOrEmpty(newSMTPAddress))
                             {
 
                                 // Subscribers are matched by old SMTP address alone. The alias
                                 // only has to be present to pass the filter above. Zero or several
                                 // matches skip the row without any log entry. Only one exact match
                                 // adds a row.
-                                DataRow[] drResults = _mdbSmtpDataTable.Select("SMTPAddress='" + getOldSMtpAddress.Replace("'", "''") + "'");
+                                DataRow[] drResults = _mdbSmtpDataTable.Select("SMTPAddress='" + oldSMTPAddress.Replace("'", "''") + "'");
                                 if (drResults.Length == 1)
                                 {
-                                    DataRow[] dr = null;
-                                    dr = drResults.ToArray();
-                                    DataRow drDest = null;
-                                    drDest = _dtUpdatedSmtpAddress.NewRow();
+                                    DataRow drDest = _dtUpdatedSmtpAddress.NewRow();
 
                                     drDest["Alias"] = dtCSVTable.Rows[ctr]["Old_Alias"].ToString();
                                     drDest["OLD_SMTPAddress"] = dtCSVTable.Rows[ctr]["OLD_SMTPAddress"].ToString();
                                     drDest["NEW_SMTPAddress"] = dtCSVTable.Rows[ctr]["NEW_SMTPAddress"].ToString();
-                                    drDest["displayname"] = dr[0]["DisplayName"].ToString();
-                                    drDest["objectid"] = dr[0]["objectid"].ToString();
-                                    drDest["PartitionObjectID"] = dr[0]["PartitionObjectID"].ToString();
+                                    drDest["displayname"] = drResults[0]["DisplayName"].ToString();
+                                    drDest["objectid"] = drResults[0]["objectid"].ToString();
+                                    drDest["PartitionObjectID"] = drResults[0]["PartitionObjectID"].ToString();
                                     _dtUpdatedSmtpAddress.Rows.Add(drDest);
 
-                                    Logger.Log("Subscriber to update, alias : " + getOldAlias + " and old SMTP address: " + getOldSMtpAddress, true);
-                                    Logger.Log("with new SMTP Address : " + getNewSMTPAddress, true);
+                                    Logger.Log("Subscriber to update, alias : " + oldAlias + " and old SMTP address: " + oldSMTPAddress, true);
+                                    Logger.Log("with new SMTP Address : " + newSMTPAddress, true);
                                 }
                             }
                         }
@@ -296,15 +293,13 @@ namespace Calranex.COBRAS.Backup.Editor
             }
 
             // The list is rebuilt on every Next click from the rows currently ticked in the grid.
-            oSelectedSmtpAddressToUpdate = new List<UserObjectDetails>();
-            oSelectedSmtpAddressToUpdate.Clear();
             oSelectedSmtpAddressToUpdate = GetSelectedSMTPAddress();
 
             Logger.Log("** Subscribers that are selected to remap SMTP Address. **", true);
-            foreach (UserObjectDetails sd in this.oSelectedSmtpAddressToUpdate)
+            foreach (UserObjectDetails userDetails in this.oSelectedSmtpAddressToUpdate)
             {
-                Logger.Log("Subscriber: Alias : " + sd.Old_Alias + " and old SMTP Address : " + sd.Old_SMTPAddress, true);
-                Logger.Log("with new SMTP address : " + sd.New_SMTPAddress, true);
+                Logger.Log("Subscriber: Alias : " + userDetails.Old_Alias + " and old SMTP Address : " + userDetails.Old_SMTPAddress, true);
+                Logger.Log("with new SMTP address : " + userDetails.New_SMTPAddress, true);
             }
 
             Logger.Log("**** User action : 'Resolve New SMTP Address Conflicts' ****", true);
@@ -329,7 +324,6 @@ namespace Calranex.COBRAS.Backup.Editor
         private void InitalizeUpdatedUsersDataTable()
         {
             _dtUpdatedSmtpAddress = new DataTable();
-            _dtUpdatedSmtpAddress.Clear();
             // This makes Select and Sort on this table ignore case.
             _dtUpdatedSmtpAddress.CaseSensitive = false;
             _dtUpdatedSmtpAddress.Columns.Add("Alias", typeof(string));
