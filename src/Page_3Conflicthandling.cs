@@ -147,7 +147,6 @@ namespace Calranex.COBRAS.Backup.Editor
                     }
                     this.textNewExtension.Text = dgvrow.Cells[TableColumnNames.New_Extension.ToString()].Value.ToString();
                     this.textNewAlias.Text = dgvrow.Cells[TableColumnNames.New_Alias.ToString()].Value.ToString();
-                    dgvrow.Cells[TableColumnNames.PartitionObjectID.ToString()].Value.ToString();
                     break;
                 case RowState.New:
                     grpUpdateBox.Enabled = false;                   
@@ -177,7 +176,7 @@ namespace Calranex.COBRAS.Backup.Editor
         private void btnUpdate_Click(object sender, EventArgs e)
         {
             string strErrorWarnings = string.Empty;
-            string strWhere = string.Empty;
+            string strSetClause = string.Empty;
             DataTable dtMemberList = new DataTable();
             btnUpdate.Enabled = false;
            
@@ -204,14 +203,14 @@ namespace Calranex.COBRAS.Backup.Editor
                 if (Page2_RemapAliasOrExtension.Default.CSVdataGridView.DataSource != null)
                     Page2_RemapAliasOrExtension.Default.CSVdataGridView.DataSource = null;
                 Page2_RemapAliasOrExtension.Default.txtCSVFileLocation.Text = string.Empty;
-                Page2_RemapAliasOrExtension.Default.lblRowsInGrid.Text = "Users in grid: " + 0;
+                Page2_RemapAliasOrExtension.Default.lblRowsInGrid.Text = "Users in grid: 0";
                 return;
             }
 
             foreach (DataGridViewRow dgRow in dataGridView.Rows)
             {
                 Logger.Log("*** Starting COBRAS Backup updating process. ***");
-                strWhere = string.Empty;
+                strSetClause = string.Empty;
                 string strOldAlias = dgRow.Cells[TableColumnNames.Old_Alias.ToString()].Value.ToString().Trim();
                 string strNewAlias = dgRow.Cells[TableColumnNames.New_Alias.ToString()].Value.ToString().Trim();
                 string strOldExtension = dgRow.Cells[TableColumnNames.Old_Extension.ToString()].Value.ToString().Trim();
@@ -226,25 +225,25 @@ namespace Calranex.COBRAS.Backup.Editor
                 // any plus.
                 if (!string.IsNullOrEmpty(strNewAlias))
                 {
-                    strWhere = " alias=?";
+                    strSetClause = " alias=?";
                     lstParams.Add(strNewAlias);
                 }
 
                 if (!string.IsNullOrEmpty(strNewAlias) && !string.IsNullOrEmpty(strNewExtension))
-                    strWhere += ",";
+                    strSetClause += ",";
 
                 if (!string.IsNullOrEmpty(strNewExtension))
                 {
-                    if (!string.IsNullOrEmpty(strWhere))
-                        strWhere += " DTMFAccessID=?";
+                    if (!string.IsNullOrEmpty(strSetClause))
+                        strSetClause += " DTMFAccessID=?";
                     else
-                        strWhere = " DTMFAccessID=?";
+                        strSetClause = " DTMFAccessID=?";
                     lstParams.Add(strNewExtension);
                 }
                 lstParams.Add(strObjectID);
 
                 #region updating data in Subscribers table
-                if (DirectoryBackupDatabaseFunctions.ExecuteNonQuery("Update Subscribers SET " + strWhere + " WHERE objectID=?", lstParams.ToArray()))
+                if (DirectoryBackupDatabaseFunctions.ExecuteNonQuery("Update Subscribers SET " + strSetClause + " WHERE objectID=?", lstParams.ToArray()))
                 {
                     if (!string.IsNullOrEmpty(strNewAlias))
                         Logger.Log("Subscriber updated Successfully; old alias: " + strOldAlias + ", updated alias: " + strNewAlias);
@@ -285,9 +284,8 @@ namespace Calranex.COBRAS.Backup.Editor
                     if(drMemberList == null || drMemberList.Length == 0)
                         continue;
 
-                    strWhere = string.Empty;
-                    strWhere = " alias=?";
-                    if (!DirectoryBackupDatabaseFunctions.ExecuteNonQuery("Update PrivateListMembers SET " + strWhere + " WHERE objectID=?", new object[] { strNewAlias, strObjectID }))
+                    strSetClause = " alias=?";
+                    if (!DirectoryBackupDatabaseFunctions.ExecuteNonQuery("Update PrivateListMembers SET " + strSetClause + " WHERE objectID=?", new object[] { strNewAlias, strObjectID }))
                         Logger.Log("(error) unable to update alias in PrivateListMembers table; old alias: " + strOldAlias + ", new alias: " + strNewAlias);
                 }
                 
@@ -300,7 +298,7 @@ namespace Calranex.COBRAS.Backup.Editor
             Page2_RemapAliasOrExtension.Default.checkSelectAll.Visible = false;
             Page2_RemapAliasOrExtension.Default.CSVdataGridView.DataSource = null;
             Page2_RemapAliasOrExtension.Default.txtCSVFileLocation.Text = string.Empty;
-            Page2_RemapAliasOrExtension.Default.lblRowsInGrid.Text = "Users in grid: " + 0;
+            Page2_RemapAliasOrExtension.Default.lblRowsInGrid.Text = "Users in grid: 0";
 
             MessageBox.Show("COBRAS backup updated successfully.", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
             // Flushed before the counts are shown and before Notepad opens the file, so the file
@@ -326,13 +324,13 @@ namespace Calranex.COBRAS.Backup.Editor
             }
             
             this.textNewExtension.Text = this.textNewExtension.Text.Trim();
-            if (textNewExtension.Text.ToString().StartsWith("+"))
+            if (textNewExtension.Text.StartsWith("+"))
             {
-                int originalLength = this.textNewExtension.Text.ToString().Length;
+                int originalLength = this.textNewExtension.Text.Length;
                 // Only the part after the plus must be digits. For example, "+4420" passes and
                 // "44-20" is rejected. An empty extension passes both digit tests because Any on
                 // an empty string is false.
-                if (this.textNewExtension.Text.ToString().Substring(1, originalLength - 1).Any(oChar => !Char.IsDigit(oChar)))
+                if (this.textNewExtension.Text.Substring(1, originalLength - 1).Any(oChar => !Char.IsDigit(oChar)))
                 {
                     this.textNewExtension.Focus();
                     MessageBox.Show("Only numbers are allowed and '+E164' format for the new extension.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -348,7 +346,7 @@ namespace Calranex.COBRAS.Backup.Editor
             // Compares against New_Alias in every row of the table. Matching ignores case because
             // the table's CaseSensitive is false. Any matching row counts as a clash within the
             // grid.
-            if (this.textNewAlias.Enabled == true && !string.IsNullOrEmpty(this.textNewAlias.Text) && _dtSelectedUsersToUpdate.Select("New_Alias='" + this.textNewAlias.Text.ToString().Trim().Replace("'", "''") + "'").Length > 0)
+            if (this.textNewAlias.Enabled == true && !string.IsNullOrEmpty(this.textNewAlias.Text) && _dtSelectedUsersToUpdate.Select("New_Alias='" + this.textNewAlias.Text.Trim().Replace("'", "''") + "'").Length > 0)
             {
                 MessageBox.Show("Conflict within new alias for subscriber.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 this.textNewAlias.Focus();
@@ -357,11 +355,10 @@ namespace Calranex.COBRAS.Backup.Editor
             if (this.textNewExtension.Enabled == true && !string.IsNullOrEmpty(this.textNewExtension.Text))
             {
                 string strNewExtension = this.textNewExtension.Text.Trim();
-                if (this.textNewExtension.Text.ToString().Trim().StartsWith("+"))
+                if (this.textNewExtension.Text.Trim().StartsWith("+"))
                 {
-                    int iLength = this.textNewExtension.Text.ToString().Length;
-                    strNewExtension = string.Empty;
-                    strNewExtension = this.textNewExtension.Text.ToString().Substring(1, iLength - 1);
+                    int iLength = this.textNewExtension.Text.Length;
+                    strNewExtension = this.textNewExtension.Text.Substring(1, iLength - 1);
                 }
                 // Matches the extension with and without a leading plus, so "4420" and "+4420"
                 // clash.
@@ -376,13 +373,13 @@ namespace Calranex.COBRAS.Backup.Editor
             MatchType matchType;
             string strError;
             string strShortError;
-            int textNewExtensionLength = this.textNewExtension.Text.ToString().Length;
-            string oldtextNewExtension = this.textNewExtension.Text.ToString();
+            int textNewExtensionLength = this.textNewExtension.Text.Length;
+            string oldtextNewExtension = this.textNewExtension.Text;
             // The leading plus is removed only for the database check, because the queries add it
             // back themselves. For example, "+4420" is checked as "+4420" and "4420". The typed
             // value is restored afterwards on both paths.
             if (this.textNewExtension.Text.StartsWith("+"))
-                this.textNewExtension.Text = this.textNewExtension.Text.ToString().Substring(1, textNewExtensionLength - 1);
+                this.textNewExtension.Text = this.textNewExtension.Text.Substring(1, textNewExtensionLength - 1);
 
             // Uses the partition and object id captured when the row was selected, so the row's
             // own subscriber is excluded from the check.

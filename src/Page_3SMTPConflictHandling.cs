@@ -360,14 +360,14 @@ namespace Calranex.COBRAS.Backup.Editor
                 MessageBox.Show("You must enter a string for new SMTP address", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            if (!IsValidEmail(textNewSMTPAddress.Text.ToString().Trim()))
+            if (!IsValidEmail(textNewSMTPAddress.Text.Trim()))
             {
                 MessageBox.Show("You must enter a valid string for new SMTP address", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
             else if (!string.IsNullOrEmpty(textNewSMTPAddress.Text))
             {
-                if (_dtSelectedSMTPAddressToUpdate.Select("New_SMTPAddress='" + textNewSMTPAddress.Text.ToString().Trim() + "'").Length > 0)
+                if (_dtSelectedSMTPAddressToUpdate.Select("New_SMTPAddress='" + textNewSMTPAddress.Text.Trim() + "'").Length > 0)
                 {
                     MessageBox.Show("Conflict within new SMTP address for subscriber.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -385,18 +385,14 @@ namespace Calranex.COBRAS.Backup.Editor
                                 MessageBoxIcon.Warning);
                 return;
             }
-            const MatchType matchTypeElse = MatchType.New;
-            if (matchTypeElse == MatchType.New)
-            {
-                dataGridView.CurrentRow.Cells[TableColumnNames.New_SMTPAddress.ToString()].Value = textNewSMTPAddress.Text;
-                dataGridView.CurrentRow.Cells[TableColumnNames.Description.ToString()].Value = string.Empty;
-                dataGridView.CurrentRow.Cells[TableColumnNames.Status.ToString()].Value = RowState.New;
-                buttonSave.Enabled = false;
-                dataGridView_SelectionChanged(this, new EventArgs());
-                dataGridView.Refresh();
-                dataGridView.ForceResize();
-                Calranex.Utility.Logger.Log("Conflict resolved for subscriber; alias :" + CurrentSelectedAlias + ", old smtp address: " + CurrentSmtpAddress + ", new smtp address: " + textNewSMTPAddress.Text.ToString(), true, true, false, false, false, false, false);
-            }
+            dataGridView.CurrentRow.Cells[TableColumnNames.New_SMTPAddress.ToString()].Value = textNewSMTPAddress.Text;
+            dataGridView.CurrentRow.Cells[TableColumnNames.Description.ToString()].Value = string.Empty;
+            dataGridView.CurrentRow.Cells[TableColumnNames.Status.ToString()].Value = RowState.New;
+            buttonSave.Enabled = false;
+            dataGridView_SelectionChanged(this, new EventArgs());
+            dataGridView.Refresh();
+            dataGridView.ForceResize();
+            Calranex.Utility.Logger.Log("Conflict resolved for subscriber; alias :" + CurrentSelectedAlias + ", old smtp address: " + CurrentSmtpAddress + ", new smtp address: " + textNewSMTPAddress.Text, true, true, false, false, false, false, false);
         }
 
         private void btnExit_Click(object sender, EventArgs e)
@@ -565,9 +561,7 @@ namespace Calranex.COBRAS.Backup.Editor
         {
             strError = "";
             strShortError = "";
-            string DisplayName = string.Empty;
-
-            DisplayName = DirectoryBackupDatabaseFunctions.GetSingleValueFromQuery("SELECT DisplayName FROM Subscribers WHERE ObjectId <> ? AND SMTPAddress=? AND PartitionObjectID=?", true, "", new object[] { pExcludeObjectId, pNewSMTPAddress, pPartitionObjectId });
+            string DisplayName = DirectoryBackupDatabaseFunctions.GetSingleValueFromQuery("SELECT DisplayName FROM Subscribers WHERE ObjectId <> ? AND SMTPAddress=? AND PartitionObjectID=?", true, "", new object[] { pExcludeObjectId, pNewSMTPAddress, pPartitionObjectId });
             if (!string.IsNullOrEmpty(DisplayName))
             {
                 strError = "The new SMTP address conflicts with a subscriber set to be restored from backup into the selected partition" + " - display name ="+ DisplayName;
@@ -618,8 +612,8 @@ namespace Calranex.COBRAS.Backup.Editor
         #region Conflict Handler
         public static bool IsValidEmail(string smtpaddress)
         {
-            Regex objNotEmailPattern = new Regex("^([a-zA-Z0-9_\\-\\.]+)@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.)|(([a-zA-Z0-9\\-]+\\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\\]?)$");
-            if (objNotEmailPattern.IsMatch(smtpaddress))
+            Regex objEmailPattern = new Regex("^([a-zA-Z0-9_\\-\\.]+)@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.)|(([a-zA-Z0-9\\-]+\\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\\]?)$");
+            if (objEmailPattern.IsMatch(smtpaddress))
             {
                 return true;
             }
