@@ -180,7 +180,7 @@ namespace Calranex.COBRAS.Backup.Editor
                 FileInfo fileObj = new FileInfo(pPathToBackupDatabase);
 
                 //this is used to write/read backup message files
-                _selectedDataBackupPath = fileObj.DirectoryName.Trim() + "\\".Trim();
+                _selectedDataBackupPath = fileObj.DirectoryName.Trim() + "\\";
             }
             catch (InvalidOperationException ex)
             {
@@ -711,7 +711,7 @@ namespace Calranex.COBRAS.Backup.Editor
             
             // The temporary file gets a unique name in the temp folder and a .zip or .wav
             // extension, chosen by IsMessageBackup.
-            string testFileGuid = Path.GetTempPath() + Guid.NewGuid() + "." + (IsMessageBackup ? "zip" : "wav");
+            string testFilePath = Path.GetTempPath() + Guid.NewGuid() + "." + (IsMessageBackup ? "zip" : "wav");
             
            using (var cmd = new OleDbCommand("SELECT TOP 1 * FROM Messages WHERE IsSecure <> 0", _backupMessageConnection))
             {
@@ -731,7 +731,7 @@ namespace Calranex.COBRAS.Backup.Editor
                         // the first row first.
                         reader.Read();
 
-                        if (UnPackBlobFromMdb(reader, "MessageAttachment", testFileGuid) != true)
+                        if (UnPackBlobFromMdb(reader, "MessageAttachment", testFilePath) != true)
                         {
                             Logger.Log("(error) unpacking test file in IsSecureMessagePasswordValid", true, true);
                             return false;
@@ -744,9 +744,9 @@ namespace Calranex.COBRAS.Backup.Editor
                         _zip.DecryptPassword = pPassword;
 
                         // A zip that fails to open is reported as a wrong password.
-                        if (_zip.OpenZip(testFileGuid) != true)
+                        if (_zip.OpenZip(testFilePath) != true)
                         {
-                            File.Delete(testFileGuid);
+                            File.Delete(testFilePath);
                             return false;
                         }
 
@@ -760,7 +760,7 @@ namespace Calranex.COBRAS.Backup.Editor
                         // failed delete does not change the result.
                         try
                         {
-                            File.Delete(testFileGuid);
+                            File.Delete(testFilePath);
                         }
                         catch
                         {

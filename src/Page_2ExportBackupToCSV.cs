@@ -117,7 +117,7 @@ namespace Calranex.COBRAS.Backup.Editor
 				// folder without a restart.
 				Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
 				config.AppSettings.Settings.Remove("LastSelectedCSVFolderLocation");
-				config.AppSettings.Settings.Add("LastSelectedCSVFolderLocation", txtCSVFileLocation.Text.ToString().Trim());
+				config.AppSettings.Settings.Add("LastSelectedCSVFolderLocation", txtCSVFileLocation.Text.Trim());
 				config.Save(ConfigurationSaveMode.Modified);
 				ConfigurationManager.RefreshSection("appSettings");
 			}
@@ -661,7 +661,7 @@ namespace Calranex.COBRAS.Backup.Editor
                 }
             }
             Logger.Log("CSV file name: " + sCsvFileName, true, true, false, false, false, false, false);
-            Logger.Log("CSV file location: " + txtCSVFileLocation.Text.ToString().Trim(), true, true, false, false, false, false, false);
+            Logger.Log("CSV file location: " + txtCSVFileLocation.Text.Trim(), true, true, false, false, false, false, false);
             return CurrentCsvFileName;
         }
 
@@ -929,8 +929,7 @@ namespace Calranex.COBRAS.Backup.Editor
         {
             if (_splashScreen.InvokeRequired)
             {
-                var x = new MethodInvoker(CloseSplashOnMainThread);
-                _splashScreen.Invoke(x);
+                _splashScreen.Invoke(new MethodInvoker(CloseSplashOnMainThread));
                 return;
             }
             _splashScreen.Close();

@@ -578,8 +578,7 @@ namespace Calranex.COBRAS.Backup.Editor
             // the splash's own thread, where InvokeRequired is false and Close is reached.
             if (_splashScreen.InvokeRequired)
             {
-                MethodInvoker d = delegate { CloseSplashOnMainThread(); };
-                _splashScreen.Invoke(d);
+                _splashScreen.Invoke(new MethodInvoker(CloseSplashOnMainThread));
             }
             else
             {
